@@ -15,6 +15,7 @@ namespace UnityEngine
 		private readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		private object waiting;
 		private float resumeTime;
+		private int yieldFrame;
 		internal bool done;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
@@ -37,6 +38,7 @@ namespace UnityEngine
 		{
 			get
 			{
+				if (yieldFrame == EngineLoop.FrameCount && !(waiting is Coroutine || waiting is AsyncOperation)) return false;
 				switch (waiting)
 				{
 					case null: return true;
@@ -71,6 +73,7 @@ namespace UnityEngine
 					continue;
 				}
 				waiting = cur;
+				yieldFrame = EngineLoop.FrameCount;
 				if (cur is WaitForSeconds w) resumeTime = Time.time + w.seconds;
 				return;
 			}

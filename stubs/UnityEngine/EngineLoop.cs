@@ -236,7 +236,7 @@ namespace UnityEngine
 				: target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			foreach (FieldInfo f in fields)
 			{
-				if (f.IsInitOnly || f.IsNotSerialized || f.GetValue(target) != null) continue;
+				if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || f.GetValue(target) != null) continue;
 				if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
 				object v = NewSerialized(f.FieldType, depth);
 				if (v != null) f.SetValue(target, v);
