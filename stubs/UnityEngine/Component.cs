@@ -84,6 +84,11 @@ namespace UnityEngine
 		{
 			go.SendMessage(methodName, value);
 		}
+
+		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		{
+			go.SendMessage(methodName, value);
+		}
 	}
 
 	public class Behaviour : Component

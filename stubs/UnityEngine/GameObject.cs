@@ -6,6 +6,12 @@ using System.Reflection;
 
 namespace UnityEngine
 {
+	public enum SendMessageOptions
+	{
+		RequireReceiver,
+		DontRequireReceiver
+	}
+
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
@@ -202,6 +208,11 @@ namespace UnityEngine
 				object r = m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value });
 				if (r is System.Collections.IEnumerator e) ((MonoBehaviour)c).StartCoroutine(e);
 			}
+		}
+
+		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		{
+			SendMessage(methodName, value);
 		}
 
 		public static GameObject Find(string name)
