@@ -1,0 +1,45 @@
+// Stand-in for NGUI's UIRect: cached transform and GameObject, the parent rect, alpha and a simple anchor (no renderer).
+using UnityEngine;
+
+public abstract class UIRect : MonoBehaviour
+{
+	// The rect follows this target's position plus the offset when its anchors update.
+	public Transform anchorTarget;
+	public Vector3 anchorOffset;
+
+	public Transform cachedTransform
+	{
+		get { return transform; }
+	}
+
+	public GameObject cachedGameObject
+	{
+		get { return gameObject; }
+	}
+
+	public UIRect parent
+	{
+		get
+		{
+			for (Transform t = cachedTransform.parent; t != null; t = t.parent)
+			{
+				UIRect rect = t.GetComponent<UIRect>();
+				if (rect != null)
+				{
+					return rect;
+				}
+			}
+			return null;
+		}
+	}
+
+	public abstract float alpha { get; set; }
+
+	public void UpdateAnchors()
+	{
+		if (anchorTarget != null)
+		{
+			cachedTransform.position = anchorTarget.position + anchorOffset;
+		}
+	}
+}
