@@ -81,9 +81,10 @@ namespace UnityEngine
 			scenes[name] = build;
 		}
 
-		/// <summary>Destroys everything and forgets scenes, PlayerPrefs, time, input and the records.</summary>
-		public static void Reset()
+		/// <summary>Destroys everything and forgets scenes, PlayerPrefs (unless kept, as across an app restart), time, input and the records.</summary>
+		public static void Reset(bool keepPlayerPrefs = false)
 		{
+			launched = false;
 			foreach (GameObject go in objects.ToArray()) go.destroyed = true;
 			foreach (GameObject go in objects) foreach (Component c in go.components) c.destroyed = true;
 			objects.Clear();
@@ -94,7 +95,7 @@ namespace UnityEngine
 			pendingOp = null;
 			FrameCount = 0;
 			SceneManagement.SceneManager.active = "";
-			PlayerPrefs.DeleteAll();
+			if (!keepPlayerPrefs) PlayerPrefs.DeleteAll();
 			Time.Reset();
 			Input.Reset();
 			Animation.playing.Clear();
@@ -340,8 +341,30 @@ namespace UnityEngine
 			return op;
 		}
 
+		private static bool launched;
+
+		/// <summary>Runs the [RuntimeInitializeOnLoadMethod] static methods of the loaded assemblies, as the player does at launch.</summary>
+		private static void RunInitializers(RuntimeInitializeLoadType when)
+		{
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				if (a.IsDynamic || a.GetReferencedAssemblies().All(r => r.Name != typeof(EngineLoop).Assembly.GetName().Name)) continue;
+				foreach (Type t in a.GetTypes())
+				{
+					foreach (MethodInfo m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						var attr = m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>();
+						if (attr != null && attr.loadType == when && m.GetParameters().Length == 0) m.Invoke(null, null);
+					}
+				}
+			}
+		}
+
 		private static void Load(string name)
 		{
+			bool first = !launched;
+			launched = true;
+			if (first) RunInitializers(RuntimeInitializeLoadType.BeforeSceneLoad);
 			foreach (GameObject go in objects.ToArray())
 			{
 				if (go.transform.parent == null && !go.dontDestroyOnLoad) DestroyNow(go);
@@ -351,6 +374,7 @@ namespace UnityEngine
 			AsyncOperation op = pendingOp;
 			pendingOp = null;
 			scenes[name]();
+			if (first) RunInitializers(RuntimeInitializeLoadType.AfterSceneLoad);
 			if (op != null) op.isDone = true;
 		}
 	}
