@@ -50,6 +50,8 @@ namespace GameExtention
 		[SerializeField]
 		List<ABDataObj> abdatas = new List<ABDataObj> ();
 
+		Dictionary<string, Object> assets = new Dictionary<string, Object> ();
+
 		public
 		AssetBundleData ()
 		{
@@ -101,7 +103,7 @@ namespace GameExtention
 		public
 		void AddData (string key, Object value)
 		{
-
+			assets [key] = value;
 		}
 
 		//////////////////
@@ -124,7 +126,8 @@ namespace GameExtention
 		/// </summary>
 		public Object GetAsset (string assettag)
 		{
-			return null;
+			Object asset;
+			return assets.TryGetValue (assettag, out asset) ? asset : null;
 		}
 
 	}

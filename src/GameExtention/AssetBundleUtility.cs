@@ -92,6 +92,13 @@ namespace GameExtention
 				dlprogressbar.IsActive = true;
 			}
 
+			for (int i = 0; i < data.GetDataCount; i++) {
+				if (dlprogressbar != null) {
+					dlprogressbar.ProgressUpdate (i, data.GetDataCount);
+				}
+				yield return null;
+			}
+
 			IsLoaded = true;
 
 			if (dlprogressbar != null) {

@@ -22,6 +22,7 @@ namespace UI
         [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
         static void Init()
         {
+            IsChara = PlayerPrefs.GetInt("ischara", 1) == 1;
         }
 
         /// <summary>

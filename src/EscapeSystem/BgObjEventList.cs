@@ -1,0 +1,8 @@
+using System;
+
+using Malee;
+
+namespace EscapeSystem
+{
+	[Serializable] public class BgObjEventList : ReorderableArray<BgObjEvent> { }
+}
