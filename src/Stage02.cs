@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using EscapeSystem;
-using Text3DModule;
 using SpriteModule;
 using UI;
 
