@@ -1,0 +1,283 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using EscapeSystem;
+using TweenExtension;
+using UI;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>
+/// The stage manager and the in-stage UI, through Stage02 on the shared stage scene.
+/// </summary>
+public class StageUITests
+{
+	// Stage02's scene, cut down to corridor A with its painting close-up, the reception and what IInit needs.
+	static StageScene Stage02(Action<StageScene> more = null)
+	{
+		return StageScene.Load<Stage02>("Stage02", s =>
+		{
+			GameObject hall = s.Room("1F_廊下A", "廊下A");
+			s.Room("1F_受付", "受付");
+			GameObject picture = s.Room("1F_廊下A", "廊下Aの絵画");
+			EngineLoop.SetField(s.behavior, "bg03", new StageBehavior.Bg03 { picture_drawers = new BgObjEventList { StageScene.Event(picture, "閉"), StageScene.Event(picture, "開") } });
+			var item = new Stage02.Item { cloth = StageScene.Event(hall, "cloth"), water_drainage = StageScene.Child<TweenObject>(picture, "水引") };
+			item.cloth.transform.localPosition = new Vector3(2, 0, 0);
+			EngineLoop.SetField(s.manager, "item", item);
+			EngineLoop.SetField(s.manager, "picture_lock", StageScene.Child<Text3DLock>(s.root, "PictureLock"));
+			EngineLoop.SetField(s.manager, "door_lock", StageScene.Child<Text3DLock>(s.root, "DoorLock"));
+			EngineLoop.SetField(s.manager, "backhides", new List<string> { "廊下A" });
+			if (more != null)
+			{
+				more(s);
+			}
+		}).Start();
+	}
+
+	static bool IsActive(string scenename)
+	{
+		return SceneManager.GetActiveScene().name == scenename;
+	}
+
+	[Fact]
+	public void Rooms_move_back_with_the_fade_and_a_closed_close_up_resets_its_drawer()
+	{
+		StageScene s = Stage02();
+		Assert.Equal("廊下A", s.bg.GetBgTag);
+		Assert.Equal("廊下A", s.location.text);
+		Assert.False(s.back.IsActive);
+
+		s.behavior.OnBg04_Recept();
+		Assert.True(EngineLoop.RunUntil(() => !CameraFade.IsActive && !s.bg.IsColl));
+		Assert.Equal("受付", s.bg.GetBgTag);
+		Assert.True(s.back.IsActive);
+
+		s.back.EventExecute();
+		EngineLoop.Frame();
+		Assert.True(CameraFade.IsActive);
+		Assert.Equal("受付", s.bg.GetBgTag);
+		Assert.True(EngineLoop.RunUntil(() => !CameraFade.IsActive && !s.bg.IsColl));
+		Assert.Equal("廊下A", s.bg.GetBgTag);
+		Assert.Equal("廊下A", s.location.text);
+		Assert.False(s.back.IsActive);
+
+		s.behavior.OnBgUpShow("廊下Aの絵画");
+		Assert.True(s.manager.IsBgUp);
+		Assert.True(s.rooms["廊下Aの絵画"].activeSelf);
+		Assert.False(s.rooms["廊下A"].activeSelf);
+		s.behavior.OnBg03_PictureDrawer(null);
+		Transform drawers = s.rooms["廊下Aの絵画"].transform;
+		Assert.False(drawers.Find("閉").gameObject.activeSelf);
+		Assert.True(drawers.Find("開").gameObject.activeSelf);
+
+		s.toolbar.Bottombar.BgUpClose.EventExecute();
+		Assert.False(s.manager.IsBgUp);
+		Assert.True(s.rooms["廊下A"].activeSelf);
+		Assert.True(drawers.Find("閉").gameObject.activeSelf);
+		Assert.False(drawers.Find("開").gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void A_touch_runs_the_room_objects_events_unless_a_UI_collider_or_the_lock_stops_it()
+	{
+		int downs = 0, ups = 0;
+		BoxCollider2D blocker = null;
+		StageScene s = Stage02(x =>
+		{
+			StageScene.Event(x.rooms["廊下A"], "tap", () => downs++, () => ups++);
+			blocker = StageScene.Child<BoxCollider2D>(x.ui, "blocker");
+			blocker.gameObject.layer = LayerMask.NameToLayer("UI");
+			blocker.enabled = false;
+		});
+
+		StageScene.Touch(TouchPhase.Began);
+		StageScene.Touch(TouchPhase.Ended);
+		Assert.Equal(1, downs);
+		Assert.Equal(1, ups);
+
+		blocker.enabled = true;
+		StageScene.Touch(TouchPhase.Began);
+		Assert.Equal(1, downs);
+		blocker.enabled = false;
+
+		s.manager.EventLock(ToolBarType.All, true);
+		StageScene.Touch(TouchPhase.Began);
+		Assert.Equal(1, downs);
+		Assert.False(s.back.GetComponent<Collider2D>().enabled);
+
+		s.manager.EventLock(ToolBarType.All, false);
+		StageScene.Touch(TouchPhase.Began);
+		Assert.Equal(2, downs);
+		Assert.True(s.back.GetComponent<Collider2D>().enabled);
+	}
+
+	[Fact]
+	public void A_selected_item_is_in_Session_until_used_and_the_event_text_waits_for_its_close()
+	{
+		StageScene s = Stage02(x =>
+		{
+			var dirt = StageScene.Child<SpriteGroupTweenAlpha>(x.root, "dirt", "interval", 0.1f);
+			dirt.enabled = false;
+			dirt.OnFinish.AddPersistentListener(((Stage02)x.manager).DigiCameTweenFinish);
+			EngineLoop.SetField(x.manager, "digicame_dirt", dirt);
+		});
+		var stage = (Stage02)s.manager;
+
+		stage.OnGetCloth();
+		Assert.False(Session.GetBool("ハンカチ"));
+		s.item.OnItemSelect(0);
+		Assert.True(Session.GetBool("ハンカチ"));
+
+		stage.OnUseCloth();
+		Assert.False(Session.GetBool("ハンカチ"));
+		s.item.OnItemSelect(0);
+		Assert.False(Session.GetBool("ハンカチ"));
+
+		Assert.True(EngineLoop.RunUntil(() => s.text.text == "カメラの汚れが取れた。"));
+		EngineLoop.Frames(30);
+		Assert.True(s.window.IsActive);
+		Assert.True(s.bg.IsColl);
+		s.Read(() => !s.window.IsShow);
+		EngineLoop.Frames(2);
+		Assert.False(s.window.IsActive);
+		Assert.False(s.bg.IsColl);
+	}
+
+	[Fact]
+	public void Holding_the_joystick_moves_its_axis_within_the_radius_and_releasing_recentres_it()
+	{
+		StageScene s = Stage02();
+		Assert.False(s.joystick.IsActive);
+		s.joystick.IsActive = true;
+		Vector3 centre = UICamera.mainCamera.WorldToScreenPoint(s.joystick.transform.position);
+
+		s.joystick.JoyStickDown();
+		EngineLoop.SetMouse(centre + new Vector3(35, 0, 0), true);
+		EngineLoop.Frame();
+		Assert.Equal(0.5f, s.joystick.Axis.x, 3);
+		Assert.Equal(0f, s.joystick.Axis.y, 3);
+
+		EngineLoop.SetMouse(centre + new Vector3(0, 100, 0), true);
+		EngineLoop.Frame();
+		Assert.Equal(1f, s.joystick.Axis.y, 3);
+		Assert.Equal(70f, s.joystick.JoyStickInfo.localPosition.y, 2);
+
+		s.joystick.JoyStickUp();
+		Assert.Equal(Vector3.zero, s.joystick.JoyStickInfo.localPosition);
+	}
+
+	[Fact]
+	public void The_toolbar_runs_the_arrows_the_close_button_the_menu_and_stage_select()
+	{
+		StageScene s = Stage02(x => StageScene.Obj(x.up.gameObject, "ハンカチ"));
+		UIBottombar bottom = s.toolbar.Bottombar;
+
+		bottom.LeftArrow.EventExecute("受付");
+		Assert.Equal("受付", s.bg.GetBgTag);
+		Assert.Equal("受付", s.location.text);
+		bottom.RightArrow.EventExecute("廊下A");
+		Assert.Equal("廊下A", s.bg.GetBgTag);
+
+		s.up.Show("ハンカチ");
+		Assert.True(s.up.IsActive);
+		bottom.UpClose.EventExecute();
+		Assert.False(s.up.IsActive);
+
+		s.toolbar.Topbar.Home.EventExecute();
+		Assert.True(s.menu.IsActive);
+		s.menu.OnBack();
+		Assert.False(s.menu.IsActive);
+
+		s.toolbar.Topbar.Select.EventExecute();
+		Assert.True(EngineLoop.RunUntil(() => IsActive("Select"), 200));
+	}
+
+	[Fact]
+	public void The_hint_shows_the_stages_texts_and_the_answer_after_the_movie_and_gives_the_text_window_back()
+	{
+		UIHint hint = null;
+		UIHintButton button = null;
+		UIHint.Sakura sakura = new UIHint.Sakura();
+		UILabel viewtext = null;
+		StageScene s = Stage02(x =>
+		{
+			StageScene.Child<AdInterstitial>(x.root, "Ad").Init();
+			GameObject h = StageScene.Obj(x.ui, "Hint");
+			foreach (string page in new[] { "hintobj", "answerobj", "dialog" })
+			{
+				EngineLoop.SetField(sakura, page, StageScene.Obj(h, page));
+			}
+			sakura.dialog_bgcoll = StageScene.Obj(h, "bgcoll");
+			sakura.dialogframe = StageScene.Child<TweenPosition>(h, "frame");
+			sakura.dialog_buttons = new List<GameObject> { StageScene.Obj(h, "yes") };
+			sakura.dialogclose_button = StageScene.Obj(h, "close");
+			sakura.infolabel = StageScene.Child<UILabel>(h, "info");
+			sakura.hinttext = StageScene.Child<UILabel>(h, "hint");
+			sakura.scrollview = StageScene.Child<UIScrollView>(h, "scroll");
+			sakura.answertext = StageScene.Child<UILabel>(h, "answer");
+			hint = StageScene.Add<UIHint>(h, "body", StageScene.Obj(h, "body"), "hintdl", h.AddComponent<HintTextDL>(), "paths", new[] { "hint.txt", "answer.txt" }, "sakura", sakura);
+
+			GameObject b = StageScene.Obj(x.ui, "HintButton");
+			var scroll = StageScene.Child<UIScrollView>(b, "scroll");
+			scroll.gameObject.AddComponent<UIPanel>();
+			viewtext = StageScene.Child<UILabel>(b, "text");
+			var view = StageScene.Child<UIHintView>(b, "view", "body", StageScene.Obj(b, "body"), "scrollview", scroll, "textlabel", viewtext, "center", StageScene.Child<UICenterOnChild>(b, "center"), "hinttextdl", b.AddComponent<HintTextDL>());
+			button = StageScene.Add<UIHintButton>(b, "sliderbutton", StageScene.Child<TweenPosition>(b, "slider"), "hintlamp", StageScene.Child<UI2DSprite>(b, "lamp"), "hintview", view, "dltextpaths", new List<string> { "hint.txt", "answer.txt" });
+		});
+		Assert.True(EngineLoop.RunUntil(() => sakura.hinttext.text != "", 100));
+		Assert.Equal("絵画の引き出しの数字と、ご祝儀袋の水引に注目しよう。", sakura.hinttext.text);
+		Assert.Equal("絵画のロックは624、扉のロックはWING。", sakura.answertext.text);
+		Assert.False(sakura.IsAnswerActive);
+
+		hint.OnMovieDialog();
+		Assert.True(sakura.IsDialogActive);
+		hint.OnMovieYes();
+		Assert.False(sakura.IsDialogActive);
+		Assert.True(sakura.IsAnswerActive);
+		sakura.IsAnswerActive = false;
+		hint.OnMovieDialog();
+		Assert.False(sakura.IsDialogActive);
+		Assert.True(sakura.IsAnswerActive);
+
+		s.manager.TextWindowShow_Common("スマホのQR");
+		button.OnHintSlider();
+		Assert.True(button.IsActive);
+		Assert.False(s.window.IsActive);
+		Assert.Equal("絵画の引き出しの数字と、ご祝儀袋の水引に注目しよう。", viewtext.text);
+		button.OnClose();
+		Assert.True(s.window.IsActive);
+		Assert.False(s.back.GetComponent<Collider2D>().enabled);
+	}
+
+	[Fact]
+	public void The_clear_runs_the_OnShow_handlers_in_turn_saves_the_clear_and_Select_loads_the_stage_select()
+	{
+		BgObjEvent dust = null;
+		StageScene s = Stage02(x =>
+		{
+			dust = StageScene.Event(x.rooms["廊下A"], "dust");
+			EngineLoop.SetField(x.groups["1F_廊下A"], "list", new List<BgObjEvent> { dust });
+		});
+		bool cleaned = false, shown = true;
+		IEnumerator Last(Action next)
+		{
+			cleaned = dust == null;
+			yield return null;
+			shown = s.clear.IsActive;
+			next();
+		}
+		s.clear.OnShow += Last;
+
+		((Stage02)s.manager).DoorAnimaFinish();
+		Assert.True(EngineLoop.RunUntil(() => s.clear.IsActive && !CameraFade.IsActive, 600));
+		Assert.True(cleaned);
+		Assert.False(shown);
+		Assert.Equal(1, PlayerPrefs.GetInt("stage2_clear"));
+		Assert.Equal(1, PlayerPrefs.GetInt("stage3_release"));
+		Assert.Equal(0, PlayerPrefs.GetInt("stage4_release"));
+
+		s.clear.OnSelect();
+		Assert.True(EngineLoop.RunUntil(() => IsActive("Select"), 200));
+	}
+}
