@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using AssetBundles;
 using GameExtention;
 using StageExtension;
@@ -219,10 +218,12 @@ public class CoreTests
 		Assert.True(EngineLoop.RunUntil(() => Active == "Home"));
 	}
 
-	// What the engine does at launch for [RuntimeInitializeOnLoadMethod].
+	// An app launch: the saved settings stay, the first scene loads.
 	static void Launch()
 	{
-		typeof(CharaSwitch).GetMethod("Init", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+		EngineLoop.Reset(keepPlayerPrefs: true);
+		EngineLoop.AddScene("Home", () => { });
+		SceneManager.LoadScene("Home");
 	}
 
 	[Fact]
