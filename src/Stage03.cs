@@ -135,20 +135,21 @@ public class Stage03 : BaseGameManager
 	{
 		if(Session.GetBool("電池A") || Session.GetBool("電池B"))
 		{
+			string itemname = Session.GetBool("電池A") ? "電池A" : "電池B";
 			// The first battery always goes into slot 0 and the second into slot 1, whichever of A
 			// or B is used.
 			if(!batterys[0].enabled)
 			{
 				batterys[0].enabled = true;
-				GetItem.ItemUsed("電池A");
-				GetUpScreen.RemoveUpObj("電池A");
+				GetItem.ItemUsed(itemname);
+				GetUpScreen.RemoveUpObj(itemname);
 				TextWindowShow_Stage("電池を一つ入れる");
 			}
 			else if(batterys[0].enabled)
 			{
 				batterys[1].enabled = true;
-				GetItem.ItemUsed("電池B");
-				GetUpScreen.RemoveUpObj("電池B");
+				GetItem.ItemUsed(itemname);
+				GetUpScreen.RemoveUpObj(itemname);
 			}
 			// The doll animation starts only once both batteries are in; st3_battery_set marks the
 			// first insertion.
