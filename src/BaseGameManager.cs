@@ -282,8 +282,7 @@ public class BaseGameManager : MonoBehaviour
     /// </summary>
     public IEnumerator TextWindowEventShow(string type, string calltag)
     {
-        GetTextWindow.Show(type, calltag);
-        yield return new WaitWhile(() => GetTextWindow.IsShow);
+        return GetTextWindow.OnGameOutShow(type, calltag);
     }
 
     public IEnumerator TextWindowEventShow_Stage(string calltag)
@@ -291,14 +290,9 @@ public class BaseGameManager : MonoBehaviour
         return TextWindowEventShow(st_leveltag, calltag);
     }
 
-    /// <summary>
-    /// One of two lines for a right or a wrong input, picked at random.
-    /// </summary>
     protected IEnumerator IInputSerif(bool issuccess)
     {
-        string calltag = issuccess ? "入力_正解_" : "入力_間違う_";
-        calltag += UnityEngine.Random.Range(1, 3);
-        yield return TextWindowEventShow("共通", calltag);
+        return GetComponent<StageBehavior>().IInputSerif(issuccess);
     }
 
     /// <summary>
