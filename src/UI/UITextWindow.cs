@@ -9,11 +9,8 @@ namespace _EscapeGames
     /// speed. A tap finishes the line being typed, the next tap goes on, and a tap on the last line
     /// closes the window. In a stage the bottom toolbar is off while the window is up.
     /// </summary>
-    public class UITextWindow : MonoBehaviour, IUIObject
+    public class UITextWindow : BodyBase, IUIObject
     {
-        [SerializeField]
-        private GameObject body = null;
-
         [SerializeField]
         private UILabel textlabel = null;
 
@@ -29,15 +26,6 @@ namespace _EscapeGames
         public EscapeSystem.TextDataAsset GetData
         {
             get { return textdata; }
-        }
-
-        /// <summary>
-        /// Only hides or shows the window; the lines stay where they were.
-        /// </summary>
-        public bool IsActive
-        {
-            get { return body.activeSelf; }
-            set { body.SetActive(value); }
         }
 
         /// <summary>
