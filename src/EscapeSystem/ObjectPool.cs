@@ -12,17 +12,13 @@ public class ObjectPool : MonoBehaviour
 	Dictionary<GameObject, List<GameObject>> pools = new Dictionary<GameObject, List<GameObject>>();
 
 	/// <summary>
-	/// Takes the pool in the scene, or makes one when there is none.
+	/// Takes the pool in the scene.
 	/// </summary>
 	public static void PoolCheck()
 	{
 		if (instance == null)
 		{
 			instance = FindObjectOfType<ObjectPool>();
-		}
-		if (instance == null)
-		{
-			instance = new GameObject("ObjectPool").AddComponent<ObjectPool>();
 		}
 	}
 
