@@ -33,7 +33,6 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		internal static readonly List<Animation> playing = new List<Animation>();
-		private readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
 		private AnimationClip current;
 		private float time;
 
@@ -44,24 +43,9 @@ namespace UnityEngine
 			get { return current != null; }
 		}
 
-		public void AddClip(AnimationClip clip, string newName)
-		{
-			clips[newName] = clip;
-		}
-
-		public bool IsPlaying(string name)
-		{
-			return current != null && clips.TryGetValue(name, out AnimationClip c) && c == current;
-		}
-
 		public bool Play()
 		{
 			return PlayClip(clip);
-		}
-
-		public bool Play(string animation)
-		{
-			return clips.TryGetValue(animation, out AnimationClip c) && PlayClip(c);
 		}
 
 		public void Stop()

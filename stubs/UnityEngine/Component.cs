@@ -35,11 +35,6 @@ namespace UnityEngine
 			return go.GetComponent<T>();
 		}
 
-		public Component GetComponent(System.Type type)
-		{
-			return go.GetComponent(type);
-		}
-
 		public T[] GetComponents<T>()
 		{
 			return go.GetComponents<T>();
@@ -63,11 +58,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			return go.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			return go.GetComponentInParent<T>();
 		}
 
 		public T[] GetComponentsInParent<T>(bool includeInactive)
@@ -159,9 +149,5 @@ namespace UnityEngine
 			foreach (Coroutine co in coroutines.ToArray()) co.Stop();
 		}
 
-		public static void print(object message)
-		{
-			Debug.Log(message);
-		}
 	}
 }

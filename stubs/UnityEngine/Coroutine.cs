@@ -90,10 +90,6 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction
-	{
-	}
-
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
 		public abstract bool keepWaiting { get; }
@@ -151,7 +147,5 @@ namespace UnityEngine
 		{
 			get { return isDone ? 1f : 0f; }
 		}
-
-		public bool allowSceneActivation { get; set; } = true;
 	}
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
 		public static void Log(object message) => Write("Log", message);
 		public static void LogWarning(object message) => Write("Warning", message);
 		public static void LogError(object message) => Write("Error", message);
-		public static void LogFormat(string format, params object[] args) => Write("Log", string.Format(format, args));
 
 		private static void Write(string level, object message)
 		{

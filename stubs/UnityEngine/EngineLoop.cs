@@ -52,10 +52,6 @@ namespace UnityEngine
 				}
 				coroutines.RemoveAll(c => c.done);
 				Animation.Tick(Time.deltaTime);
-				foreach (MonoBehaviour mb in Behaviours())
-				{
-					if (mb.started && mb.isActiveAndEnabled && !mb.destroyed) Call(mb, "LateUpdate");
-				}
 			}
 			finally
 			{
@@ -250,7 +246,7 @@ namespace UnityEngine
 			if (t.IsArray) return t.GetArrayRank() == 1 ? Array.CreateInstance(t.GetElementType(), 0) : null;
 			if (t.IsValueType || t.IsAbstract || t.IsInterface || typeof(Object).IsAssignableFrom(t) || typeof(Delegate).IsAssignableFrom(t)) return null;
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(t);
-			if (typeof(UnityEventBase).IsAssignableFrom(t) || (t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly))
+			if (typeof(UnityEvent).IsAssignableFrom(t) || (t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly))
 			{
 				if (t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
 				object v = Activator.CreateInstance(t, true);
@@ -389,16 +385,9 @@ namespace UnityEngine
 
 		public static float deltaTime { get; private set; }
 
-		public static float unscaledDeltaTime { get; private set; }
-
 		public static float realtimeSinceStartup { get; private set; }
 
 		public static float timeScale { get; set; } = 1f;
-
-		public static int frameCount
-		{
-			get { return EngineLoop.FrameCount; }
-		}
 
 		public static float timeSinceLevelLoad
 		{
@@ -407,7 +396,6 @@ namespace UnityEngine
 
 		internal static void Advance()
 		{
-			unscaledDeltaTime = Step;
 			deltaTime = Step * timeScale;
 			time += deltaTime;
 			realtimeSinceStartup += Step;
@@ -415,7 +403,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = levelLoadTime = 0f;
+			time = deltaTime = realtimeSinceStartup = levelLoadTime = 0f;
 			timeScale = 1f;
 		}
 	}
@@ -441,11 +429,6 @@ namespace UnityEngine
 		{
 			get { return true; }
 		}
-
-		public static string loadedLevelName
-		{
-			get { return SceneManagement.SceneManager.active; }
-		}
 	}
 }
 
@@ -454,11 +437,6 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-
-		public bool IsValid()
-		{
-			return !string.IsNullOrEmpty(name);
-		}
 	}
 
 	public static class SceneManager
@@ -468,11 +446,6 @@ namespace UnityEngine.SceneManagement
 		public static void LoadScene(string sceneName)
 		{
 			EngineLoop.RequestLoad(sceneName);
-		}
-
-		public static AsyncOperation LoadSceneAsync(string sceneName)
-		{
-			return EngineLoop.RequestLoad(sceneName);
 		}
 
 		public static Scene GetActiveScene()

@@ -31,11 +31,6 @@ namespace UnityEngine
 		{
 		}
 
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
-
 		internal GameObject(string name, bool _)
 		{
 			this.name = name;
@@ -122,11 +117,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public Component GetComponent(Type type)
-		{
-			return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
-		}
-
 		public T[] GetComponents<T>()
 		{
 			return components.Where(c => !c.destroyed).OfType<T>().ToArray();
@@ -159,11 +149,6 @@ namespace UnityEngine
 			if (!includeInactive && !go.activeInHierarchy) return;
 			list.AddRange(go.GetComponents<T>());
 			foreach (Transform child in go.m_transform.children.ToArray()) Collect(child.gameObject, includeInactive, list);
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			return GetComponentsInParent<T>(false).FirstOrDefault();
 		}
 
 		public T[] GetComponentsInParent<T>(bool includeInactive)

@@ -11,16 +11,9 @@ namespace UnityEngine
 		public static int GetInt(string key) => GetInt(key, 0);
 		public static int GetInt(string key, int defaultValue) => prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
 
-		public static void SetFloat(string key, float value) => prefs[key] = value;
-		public static float GetFloat(string key) => GetFloat(key, 0f);
-		public static float GetFloat(string key, float defaultValue) => prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
 
-		public static void SetString(string key, string value) => prefs[key] = value;
-		public static string GetString(string key) => GetString(key, "");
-		public static string GetString(string key, string defaultValue) => prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 
 		public static bool HasKey(string key) => prefs.ContainsKey(key);
-		public static void DeleteKey(string key) => prefs.Remove(key);
 		public static void DeleteAll() => prefs.Clear();
 
 		// Nothing to write: the values live only in memory.

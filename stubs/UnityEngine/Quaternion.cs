@@ -33,34 +33,6 @@ namespace UnityEngine
 			return new Quaternion(axis == 0 ? s : 0f, axis == 1 ? s : 0f, axis == 2 ? s : 0f, c);
 		}
 
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				float m12 = 2f * (y * z - w * x);
-				float ax, ay, az;
-				if (Math.Abs(m12) < 0.99999f)
-				{
-					ax = (float)Math.Asin(-m12);
-					ay = (float)Math.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
-					az = (float)Math.Atan2(2f * (x * y + w * z), 1f - 2f * (x * x + z * z));
-				}
-				else
-				{
-					ax = m12 < 0f ? (float)Math.PI / 2f : -(float)Math.PI / 2f;
-					ay = (float)Math.Atan2(-2f * (x * z - w * y), 1f - 2f * (y * y + z * z));
-					az = 0f;
-				}
-				return new Vector3(Wrap(ax * Mathf.Rad2Deg), Wrap(ay * Mathf.Rad2Deg), Wrap(az * Mathf.Rad2Deg));
-			}
-		}
-
-		private static float Wrap(float degrees)
-		{
-			float d = Mathf.Repeat(degrees, 360f);
-			return d >= 360f ? 0f : d;
-		}
-
 		public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)

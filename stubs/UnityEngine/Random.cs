@@ -10,11 +10,6 @@ namespace UnityEngine
 			rng = new System.Random(seed);
 		}
 
-		// [0, 1], both ends included
-		public static float value => rng.Next(0x1000001) / 16777216f;
-
-		public static float Range(float minInclusive, float maxInclusive) => minInclusive + (maxInclusive - minInclusive) * value;
-
 		public static int Range(int minInclusive, int maxExclusive)
 		{
 			if (maxExclusive == minInclusive)

@@ -64,8 +64,6 @@ namespace UnityEngine
 
 		public Material material { get; set; }
 
-		public int sortingOrder { get; set; }
-
 		public virtual Bounds bounds
 		{
 			get { return new Bounds(transform.position, Vector3.zero); }
@@ -103,10 +101,6 @@ namespace UnityEngine
 		public float orthographicSize { get; set; } = 5f;
 
 		public bool orthographic { get; set; } = true;
-
-		public float depth { get; set; }
-
-		public int cullingMask { get; set; } = -1;
 
 		public static Camera main
 		{

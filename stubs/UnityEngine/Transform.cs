@@ -102,23 +102,6 @@ namespace UnityEngine
 			return children[index];
 		}
 
-		public int GetSiblingIndex()
-		{
-			return parentT == null ? 0 : parentT.children.IndexOf(this);
-		}
-
-		public void SetSiblingIndex(int index)
-		{
-			if (parentT == null) return;
-			parentT.children.Remove(this);
-			parentT.children.Insert(Mathf.Clamp(index, 0, parentT.children.Count), this);
-		}
-
-		public void SetAsLastSibling()
-		{
-			SetSiblingIndex(int.MaxValue);
-		}
-
 		public Transform Find(string n)
 		{
 			Transform t = this;
@@ -130,15 +113,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public bool IsChildOf(Transform p)
-		{
-			for (Transform t = this; t != null; t = t.parentT)
-			{
-				if (t == p) return true;
-			}
-			return false;
-		}
-
 		public IEnumerator GetEnumerator()
 		{
 			return children.ToArray().GetEnumerator();
@@ -148,11 +122,5 @@ namespace UnityEngine
 	public class RectTransform : Transform
 	{
 		public Vector2 sizeDelta { get; set; }
-
-		public Vector2 anchoredPosition
-		{
-			get { return localPosition; }
-			set { localPosition = value; }
-		}
 	}
 }
