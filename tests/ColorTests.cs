@@ -5,7 +5,7 @@ using Xunit;
 public class ColorTests
 {
 	[Fact]
-	public void PureColourAndGreyConvertToHsvAndBack()
+	public void PureDarkAndGreyColoursConvertToHsvAndBackAndSetHue()
 	{
 		HSV blue = new Color(0f, 0f, 1f).ToHSV();
 		Assert.Equal(2f / 3f, blue.Hue, 4);
@@ -19,5 +19,11 @@ public class ColorTests
 		Assert.Equal(0f, grey.ToSaturation());
 		Assert.Equal(0.5f, grey.ToValue());
 		Assert.Equal(grey, grey.ToHSV().ToColor);
+
+		var dark = new Color(0.5f, 0f, 0f);
+		Assert.Equal(1f, new HSV(dark).Saturation);
+		Assert.Equal(dark, new HSV(0f, 1f, 0.5f).ToColor);
+		dark.SetHue(1f / 3f);
+		Assert.Equal(new Color(0f, 0.5f, 0f), dark);
 	}
 }

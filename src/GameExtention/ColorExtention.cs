@@ -37,9 +37,7 @@ namespace GameExtention
 	
 			hue /= 360.0f;
 			value = max;
-			// Saturation is max minus min, the same rule the HSV getter expects. For example, (1,
-			// 0.5, 0.5) gives saturation 0.5 and value 1.
-			saturation = max - min;
+			saturation = max > 0.0f ? (max - min) / max : 0.0f;
 	
 			return new HSV (hue, saturation, value);
 
@@ -84,10 +82,8 @@ namespace GameExtention
 		/// </summary>
 		/// <param name="self">Self.</param>
 		/// <param name="hue">Hue.</param>
-		public static void SetHue (this Color self, float hue)
+		public static void SetHue (this ref Color self, float hue)
 		{
-			// The Color is received by value, so assigning to self below changes only this
-			// method's local copy.
 			HSV hsv = self.ToHSV ();
 			hsv.Hue = hue;
 			self = hsv.ToColor;
@@ -98,7 +94,7 @@ namespace GameExtention
 		/// </summary>
 		/// <param name="self">Self.</param>
 		/// <param name="saturation">Saturation.</param>
-		public static void SetSaturation (this Color self, float saturation)
+		public static void SetSaturation (this ref Color self, float saturation)
 		{   
 		    HSV hsv = self.ToHSV ();
 			hsv.Saturation = saturation;
@@ -110,7 +106,7 @@ namespace GameExtention
 		/// </summary>
 		/// <param name="self">Self.</param>
 		/// <param name="value">Value.</param> 
-		public static void SetValue (this Color self, float value)
+		public static void SetValue (this ref Color self, float value)
 		{
 			HSV hsv = self.ToHSV ();
 			hsv.Value = value;

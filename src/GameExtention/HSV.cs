@@ -103,20 +103,18 @@ namespace GameExtention
 				// degrees, which becomes about 0.167.
 				hue /= 360.0f;
 				this.value = max;
-				// Saturation is stored as max minus min, not (max - min) / max. The getter adds it
-				// back as an absolute amount, so the two stay consistent with each other.
-				saturation = max - min;
+				saturation = max > 0.0f ? (max - min) / max : 0.0f;
 		
 		
 			}
 			get {
-				float a = saturation;
+				float a = saturation * value;
 				// Hue is wrapped into 0 to 1 and then scaled to a sector in 0 to 6, so hue 1.25
 				// behaves the same as 0.25.
 				float b = Mod (hue, 1.0f) * 6.0f;
 				float x = a * (1.0f - Mathf.Abs (Mod (b, 2.0f) - 1.0f));
-				// Value minus saturation is the lowest channel. Each sector then adds the full
-				// saturation to the top channel and x to the middle channel.
+				// Value minus chroma is the lowest channel. Each sector then adds the full
+				// chroma to the top channel and x to the middle channel.
 				Vector3 rgb = (value - a) * Vector3.one;
 		
 				if (0.0f <= b && b < 1.0f) {
