@@ -9,6 +9,11 @@ public class SpriteGroup : MonoBehaviour
 
     [SerializeField] List<SpriteRenderer> groups = new List<SpriteRenderer>();
 
+    void Update()
+    {
+        SetSpriteGroupColor(color);
+    }
+
     /// <summary>
     /// Null entries in the list are skipped.
     /// </summary>

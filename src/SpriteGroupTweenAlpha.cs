@@ -45,9 +45,7 @@ public class SpriteGroupTweenAlpha : MonoBehaviour
 			if (!isdelay)
 			{
 				isdelay = true;
-				// delaytime already includes delay, so diff <= delay holds the tween back for
-				// about twice delay after the first frame.
-				delaytime = Time.realtimeSinceStartup + delay;
+				delaytime = Time.realtimeSinceStartup;
 			}
 
 			float diff = Time.realtimeSinceStartup - delaytime;
@@ -105,13 +103,9 @@ public class SpriteGroupTweenAlpha : MonoBehaviour
         }
     }
 
-	/// <summary>
-	/// Leaves isstarted true, so a later Play resumes from the old start time and does not restart
-	/// the clock.
-	/// </summary>
 	public void ResetParam()
 	{
 		isdelay = false;
-		isstarted = true;
+		isstarted = false;
 	}
 }

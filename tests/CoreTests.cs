@@ -300,6 +300,23 @@ public class CoreTests
 		Assert.False(copy.enabled);
 	}
 
+	[Fact]
+	public void SpriteGroupTweenAlphaFadesAfterItsDelayAndRestartsAfterResetParam()
+	{
+		SpriteRenderer sprite = new GameObject().AddComponent<SpriteRenderer>();
+		var tween = StageScene.Add<SpriteGroupTweenAlpha>(sprite.gameObject, "_from", 1f, "delay", 0.5f, "tween_groups", new List<SpriteRenderer> { sprite });
+		int finished = 0;
+		tween.OnFinish.AddListener(() => finished++);
+
+		EngineLoop.Frames(36);
+		Assert.InRange(sprite.color.a, 0.8f, 0.99f);
+		EngineLoop.RunUntil(() => finished == 1);
+
+		tween.ResetParam();
+		tween.Play();
+		Assert.True(EngineLoop.RunUntil(() => finished == 2, 200));
+	}
+
 	static UILabelTypewriter MakeTypewriter(string content, UILabel label, UnityAction onend)
 	{
 		GameObject go = new GameObject("Typewriter");
