@@ -254,9 +254,13 @@ namespace GameExtention
 		}
 		public void UniWebViewReload(string url)
 		{
+			uniwebview.url = url;
+			UniWebViewReload();
 		}
 		public void UniWebViewReload()
 		{
+			uniwebview.CleanCache();
+			uniwebview.Reload();
 		}
 	}
 }
