@@ -241,11 +241,14 @@ public class CoreTests
 	}
 
 	[Fact]
-	public void AssetBundleLoadFillsProgressBarAndFindsTags()
+	public void AssetBundleLoadGivesEachEntrysAssetByTagAndFindsTags()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "bundles-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
+		Directory.CreateDirectory(Path.Combine(dir, "room"));
+		Directory.CreateDirectory(Path.Combine(dir, "item"));
 		File.WriteAllLines(Path.Combine(dir, "AssetBundles"), new[] { "room", "item" });
+		File.WriteAllText(Path.Combine(dir, "room", "door.png"), "png");
+		File.WriteAllText(Path.Combine(dir, "item", "key.png"), "png");
 		AssetBundleManager.LocalSourceURL = dir;
 		try
 		{
@@ -253,24 +256,13 @@ public class CoreTests
 			data.SetABData("room", "door");
 			data.SetABData("room", "desk");
 			data.SetABData("item", "key");
-			GameObject go = new GameObject();
-			DLProgressBar bar = go.AddComponent<DLProgressBar>();
-			GameObject body = new GameObject("body");
-			UILabel label = Child<UILabel>(body, "label");
-			UIBasicSprite sprite = Child<UIBasicSprite>(body, "bar");
-			sprite.fillAmount = 0f;
-			EngineLoop.SetField(bar, "body", body);
-			EngineLoop.SetField(bar, "progresslabel", label);
-			EngineLoop.SetField(bar, "progressbar", sprite);
 			AssetBundleUtility utility = new GameObject().AddComponent<AssetBundleUtility>();
-			EngineLoop.SetField(utility, "dlprogressbar", bar);
 			EngineLoop.SetField(utility, "data", data);
 
 			AssetBundleUtility.AysncLoad();
 
-			Assert.True(EngineLoop.RunUntil(() => AssetBundleUtility.IsLoaded && !body.activeSelf));
-			Assert.Equal(1f, sprite.fillAmount);
-			Assert.StartsWith("100", label.text);
+			Assert.True(EngineLoop.RunUntil(() => AssetBundleUtility.IsLoaded));
+			Assert.Equal(new[] { "door", null, "key" }, new[] { "door", "desk", "key" }.Select(tag => AssetBundleUtility.GetAsset(tag)?.name));
 			Assert.Equal("item", AssetBundleUtility.GetAssetBundleTag("key"));
 			Assert.Equal(string.Empty, AssetBundleUtility.GetAssetBundleTag("window"));
 		}

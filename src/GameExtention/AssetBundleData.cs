@@ -73,6 +73,12 @@ namespace GameExtention
 			}
 		}
 
+		public
+		ABDataObj GetData (int index)
+		{
+			return abdatas [index];
+		}
+
 		/// <summary>
 		/// 内容の初期化
 		/// </summary>

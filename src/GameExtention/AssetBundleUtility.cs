@@ -93,10 +93,13 @@ namespace GameExtention
 			}
 
 			for (int i = 0; i < data.GetDataCount; i++) {
+				ABDataObj abdata = data.GetData (i);
+				AssetBundleLoadAssetOperation request = AssetBundleManager.LoadAssetAsync (abdata.GetABTag, abdata.GetFileName, typeof(Object));
+				yield return request;
+				data.AddData (abdata.GetSpriteName, request.GetAsset<Object> ());
 				if (dlprogressbar != null) {
-					dlprogressbar.ProgressUpdate (i, data.GetDataCount);
+					dlprogressbar.ProgressUpdate (i + 1, data.GetDataCount);
 				}
-				yield return null;
 			}
 
 			IsLoaded = true;

@@ -29,9 +29,7 @@ namespace GameExtention
 		public
 		void ProgressUpdate (int count, int maxcount)
 		{
-			// The divisor is maxcount minus 1, so the last index reaches 100%. With maxcount 5,
-			// counts 0 to 4 give 0%, 25%, and so on up to 100%.
-			float elm = (float)count / (float)(maxcount - 1);
+			float elm = (float)count / (float)maxcount;
 			if (progresslabel != null) {
 				progresslabel.text = elm.ToString ("0.00%");
 			}

@@ -1,4 +1,4 @@
-// Stand-in for Unity's AssetBundleManager sample: reads the bundle manifest from a local folder or file:// address that a setting gives; no network.
+// Stand-in for Unity's AssetBundleManager sample: reads the bundle manifest and the bundles' asset files from a local folder or file:// address that a setting gives; no network.
 using System;
 using System.IO;
 
@@ -22,11 +22,17 @@ namespace AssetBundles
 
 		public static AssetBundleLoadManifestOperation Initialize()
 		{
-			return new AssetBundleLoadManifestOperation(ManifestPath());
+			return new AssetBundleLoadManifestOperation(SourcePath(ManifestName));
+		}
+
+		// The asset's file in its bundle's folder under the source; whatever the type asked, the asset is a plain engine object.
+		public static AssetBundleLoadAssetOperation LoadAssetAsync(string assetBundleName, string assetName, Type type)
+		{
+			return new AssetBundleLoadAssetOperation(SourcePath(assetBundleName, assetName));
 		}
 
 		// null when neither the setting nor the game's address is local.
-		private static string ManifestPath()
+		private static string SourcePath(params string[] names)
 		{
 			string source = !string.IsNullOrEmpty(LocalSourceURL) ? LocalSourceURL : BaseDownloadingURL;
 			if (string.IsNullOrEmpty(source))
@@ -38,7 +44,7 @@ namespace AssetBundles
 			{
 				return null;
 			}
-			return Path.Combine(uri != null ? uri.LocalPath : source, ManifestName);
+			return Path.Combine(uri != null ? uri.LocalPath : source, Path.Combine(names));
 		}
 	}
 }
