@@ -211,8 +211,8 @@ public class AdManager : Singleton<AdManager>
     FluctFlag fluctflag;
 
     /// <summary>
-    /// Fluct views for top, bottom and rectangle. The shown code never adds to them, so Fluct show
-    /// and hide act on empty sets.
+    /// Fluct views for top, bottom and rectangle, keyed by call tag. A tag's view is loaded on its
+    /// first show.
     /// </summary>
     Dictionary<string, BannerView> flucttb = new Dictionary<string, BannerView>();
     Dictionary<string, BannerView> fluctbb = new Dictionary<string, BannerView>();
@@ -2231,7 +2231,18 @@ public class AdManager : Singleton<AdManager>
     /// <param name="settings"></param>
     /// <param name="addlist"></param>
     void FluctBannerLoad(string tag, List<AdBanner> settings, Dictionary<string, BannerView> addlist) {
-
+        for (int i = 0; i < settings.Count; i++) {
+            if (settings[i].GetCallTag != tag) continue;
+            BannerView view = new BannerView();
+            view.OnAdLoaded += FluctHandleAdLoaded;
+            view.OnAdFailedToLoad += FluctHandleAdFailedToLoad;
+            view.OnAdOpening += FluctHandleAdOpened;
+            view.OnAdClosed += FluctHandleAdClosed;
+            view.OnAdLeavingApplication += FluctHandleAdLeftApplication;
+            if (!addlist.ContainsKey(tag))
+                addlist.Add(tag, view);
+        }
+        Log("Fluct------->" + tag + " Load/" + addlist.Count);
     }
 
     #region EVENTS
@@ -2326,7 +2337,11 @@ public class AdManager : Singleton<AdManager>
     /// <param name="type">type</param>
     /// <param name="addlist">追加リスト</param>
     void FluctBannerSwtich(string tag, string type, Dictionary<string, BannerView> addlist, bool isshow) {
-
+        if (type != null && !addlist.ContainsKey(tag)) FluctInit(tag, type);
+        foreach (var banner in addlist) if (banner.Key == tag || string.IsNullOrEmpty(tag)) {
+            if (isshow) banner.Value.Show();
+            else banner.Value.Hide();
+        }
     }
 
     #endregion
@@ -2381,6 +2396,10 @@ public class AdManager : Singleton<AdManager>
     /// FluctDestroy
     /// </summary>
     void FluctDestroy() {
+        foreach (Dictionary<string, BannerView> views in new[] { flucttb, fluctbb, fluctrect }) {
+            foreach (BannerView view in views.Values) view.Destroy();
+            views.Clear();
+        }
     }
 
     #endregion

@@ -4,9 +4,11 @@ using System.IO;
 using System.Linq;
 using Ad.Extension;
 using Ad.WebView;
+using AdSettings.Fluct;
 using AdSettings.Nend;
 using AdSettings.WebView;
 using GameExtention;
+using GoogleMobileAds.Api;
 using NendUnityPlugin.AD;
 using UnityEngine;
 using Xunit;
@@ -51,6 +53,8 @@ public class AdTests
 		setting.nend.rectangle.Add(Nend("上レクタングル", AdNendSettings.BannerChangeType.News));
 		setting.nend.rectangle.Add(Nend("下レクタングル", AdNendSettings.BannerChangeType.News));
 		setting.webview.bottom.Add(new AdWebViewSettings.BannerInfo { name = "下段バナー" });
+		setting.fluct.上段バナー.Add(new AdBanner { calltag = "上段バナー" });
+		setting.fluct.レクタングル.Add(new AdBanner { calltag = "上レクタングル" });
 		var go = new GameObject("AdManager");
 		go.SetActive(false);
 		AdManager manager = go.AddComponent<AdManager>();
@@ -105,6 +109,23 @@ public class AdTests
 		Assert.True(bottom.IsShow);
 		Assert.Empty(Shown(manager));
 		Assert.DoesNotContain(manager.GetComponentsInChildren<NendAdBanner>(), b => b.name == "NendBottomBanner00");
+	}
+
+	[Fact]
+	public void FluctModeLoadsATagsViewAtItsFirstShowAndSwitchesOnlyThatTag()
+	{
+		LoadConfig("adenable", "adon", "top_bannermode", "fluct", "bottom_bannermode", "fluct", "rectanglemode", "fluct");
+		AdManager manager = Manager();
+
+		manager.BannerShow("上段バナー");
+		manager.RectangleShow("上レクタングル");
+		Assert.Equal(new[] { true, true }, BannerView.Views.Select(v => v.IsShow));
+		manager.BannerHide("上段バナー");
+		Assert.Equal(new[] { false, true }, BannerView.Views.Select(v => v.IsShow));
+
+		UnityEngine.Object.Destroy(manager.gameObject);
+		EngineLoop.Frame();
+		Assert.Empty(BannerView.Views);
 	}
 
 	[Fact]

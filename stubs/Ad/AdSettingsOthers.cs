@@ -81,6 +81,9 @@ namespace AdSettings.Fluct
 	[Serializable]
 	public class AdBanner
 	{
+		public string calltag;
+
+		public string GetCallTag { get { return calltag; } }
 	}
 
 	[Serializable]

@@ -1,4 +1,6 @@
 // Stand-in for the AdMob banner component of the ad wrapper library and Google Mobile Ads' BannerView (no network).
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 using AdSettings.Admob;
 
@@ -6,6 +8,43 @@ namespace GoogleMobileAds.Api
 {
 	public class BannerView
 	{
+		/// <summary>
+		/// The views made and not destroyed, oldest first.
+		/// </summary>
+		public static readonly List<BannerView> Views = new List<BannerView>();
+
+		static BannerView()
+		{
+			EngineLoop.Resetting += Views.Clear;
+		}
+
+		public event EventHandler<EventArgs> OnAdLoaded;
+		public event EventHandler<EventArgs> OnAdFailedToLoad;
+		public event EventHandler<EventArgs> OnAdOpening;
+		public event EventHandler<EventArgs> OnAdClosed;
+		public event EventHandler<EventArgs> OnAdLeavingApplication;
+
+		public bool IsShow { get; private set; }
+
+		public BannerView()
+		{
+			Views.Add(this);
+		}
+
+		public void Show()
+		{
+			IsShow = true;
+		}
+
+		public void Hide()
+		{
+			IsShow = false;
+		}
+
+		public void Destroy()
+		{
+			Views.Remove(this);
+		}
 	}
 }
 
