@@ -1,4 +1,5 @@
 // Stand-in for the studio's remote config (Act.ActData): the values LoadXmlUtility read from the config XML.
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -19,10 +20,16 @@ namespace Act
 		}
 
 		/// <summary>
-		/// Empty for a key the config does not hold.
+		/// Empty for a key the config does not hold. Read before anything loaded the config, it reads the config first.
 		/// </summary>
 		public static string GetString(string key)
 		{
+			if (!IsLoaded)
+			{
+				// The stand-in's request is done at once, so the load runs to its end here.
+				IEnumerator load = LoadXmlUtility.ILoad(false);
+				while (load.MoveNext()) { }
+			}
 			string value;
 			return datas.TryGetValue(key, out value) ? value : string.Empty;
 		}
