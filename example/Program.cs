@@ -27,11 +27,16 @@ public static class Program
 				Console.WriteLine("Run " + run + ": the promotion page shows; closing it");
 				home.OnActPackageClose();
 			}
-			Console.WriteLine("Run " + run + ": title shown = " + escape.IsShow + ", music = " + AudioController.CurrentMusicID);
+			Console.WriteLine("Run " + run + ": title shown = " + escape.IsShow + ", music = " + AudioController.CurrentMusicID + ", ads on = " + AdManager.IsAd);
 
-			home.OnGameStart();
+			// A finger down and up on the Start button at the screen's centre.
+			foreach (TouchPhase phase in new[] { TouchPhase.Began, TouchPhase.Ended })
+			{
+				EngineLoop.SetTouches(new Touch { position = new Vector2(Screen.width / 2, Screen.height / 2), phase = phase });
+				EngineLoop.Frame();
+			}
 			EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name != "Home");
-			Console.WriteLine("Run " + run + ": Start loaded scene \"" + SceneManager.GetActiveScene().name + "\"");
+			Console.WriteLine("Run " + run + ": the tap on Start loaded scene \"" + SceneManager.GetActiveScene().name + "\"");
 			Console.WriteLine("  sounds played : " + string.Join(", ", AudioController.PlayedAudioIDs));
 			Console.WriteLine("  banners shown : " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<NendAdBanner>().Where(b => b.IsShow).Select(b => b.name).DefaultIfEmpty("none")));
 			Console.WriteLine("  gameplay      : " + PlayerPrefs.GetInt("gameplay"));
@@ -66,6 +71,20 @@ public static class Program
 		var dialog = new GameObject("Dialog");
 		dialog.SetActive(false);
 		EngineLoop.SetField(home, "dialog", dialog);
+
+		// The title UI: a UI camera over a Start button that calls UIHome.OnStart.
+		var ui = new GameObject("UIHome");
+		ui.transform.SetParent(go.transform, false);
+		UIHome uihome = ui.AddComponent<UIHome>();
+		var camera = new GameObject("UICamera");
+		camera.transform.SetParent(ui.transform, false);
+		camera.AddComponent<Camera>();
+		camera.AddComponent<UICamera>();
+		var start = new GameObject("Start");
+		start.transform.SetParent(ui.transform, false);
+		start.AddComponent<BoxCollider2D>();
+		start.AddComponent<UIButton>().onClick.Add(new EventDelegate(uihome, "OnStart"));
+		EngineLoop.SetField(home, "uihome", uihome);
 		go.SetActive(true);
 		return home;
 	}

@@ -22,6 +22,9 @@ public class Home : MonoBehaviour
     [SerializeField]
     private GameObject dialog = null;
 
+    [SerializeField]
+    private UIHome uihome = null;
+
     private bool istap = false;
 
     private bool ispackage = false;
@@ -31,6 +34,10 @@ public class Home : MonoBehaviour
 
     private IEnumerator Start()
     {
+        uihome.OnStartEvent += OnGameStart;
+        uihome.OnMailEvent += OnMail;
+        uihome.OnPolicyEvent += OpenPolicy;
+
         yield return (CoroutineCommon.Start(LoadXmlUtility.ILoad(true)));
 
         if(Singleton<AdInterstitial>.Instance != null)

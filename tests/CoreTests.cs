@@ -59,6 +59,13 @@ public class CoreTests
 		Home home = go.AddComponent<Home>();
 		EngineLoop.SetField(home, "actpackage", go.AddComponent<ActPackage>());
 		EngineLoop.SetField(home, "escape", go.AddComponent<AdEscapeBaner>());
+		// The title UI: a UI camera over a Start button that calls UIHome.OnStart.
+		UIHome ui = Child<UIHome>(go, "UIHome");
+		Child<UICamera>(ui.gameObject, "Camera").gameObject.AddComponent<Camera>();
+		UIButton start = Child<UIButton>(ui.gameObject, "Start");
+		start.gameObject.AddComponent<BoxCollider2D>();
+		start.onClick.Add(new EventDelegate(ui, "OnStart"));
+		EngineLoop.SetField(home, "uihome", ui);
 		return home;
 	}
 
@@ -108,11 +115,14 @@ public class CoreTests
 	public void HomeStartGoesToStage01FirstAndToSelectLater()
 	{
 		Home home = null;
-		AddScene("Home", () => home = MakeHome());
+		AddScene("Home", () => { home = MakeHome(); new GameObject("AdManager").AddComponent<AdManager>(); });
 		SceneManager.LoadScene("Home");
 		EngineLoop.Frame();
+		// A cold start: the AdManager woke before Home loaded the config, and still follows config.xml (adon).
+		Assert.True(AdManager.IsAd);
 
-		home.OnGameStart();
+		StageScene.Touch(TouchPhase.Began);
+		StageScene.Touch(TouchPhase.Ended);
 
 		Assert.True(EngineLoop.RunUntil(() => Active == "Stage01"));
 		Assert.Equal(1, PlayerPrefs.GetInt("gameplay"));

@@ -18,11 +18,7 @@ namespace GoogleMobileAds.Api
 			EngineLoop.Resetting += Views.Clear;
 		}
 
-		public event EventHandler<EventArgs> OnAdLoaded;
-		public event EventHandler<EventArgs> OnAdFailedToLoad;
-		public event EventHandler<EventArgs> OnAdOpening;
-		public event EventHandler<EventArgs> OnAdClosed;
-		public event EventHandler<EventArgs> OnAdLeavingApplication;
+		public event EventHandler<EventArgs> OnAdLoaded, OnAdFailedToLoad, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
 
 		public bool IsShow { get; private set; }
 
