@@ -2232,15 +2232,14 @@ public class AdManager : Singleton<AdManager>
     /// <param name="addlist"></param>
     void FluctBannerLoad(string tag, List<AdBanner> settings, Dictionary<string, BannerView> addlist) {
         for (int i = 0; i < settings.Count; i++) {
-            if (settings[i].GetCallTag != tag) continue;
+            if (settings[i].GetCallTag != tag || addlist.ContainsKey(tag)) continue;
             BannerView view = new BannerView();
             view.OnAdLoaded += FluctHandleAdLoaded;
             view.OnAdFailedToLoad += FluctHandleAdFailedToLoad;
             view.OnAdOpening += FluctHandleAdOpened;
             view.OnAdClosed += FluctHandleAdClosed;
             view.OnAdLeavingApplication += FluctHandleAdLeftApplication;
-            if (!addlist.ContainsKey(tag))
-                addlist.Add(tag, view);
+            addlist.Add(tag, view);
         }
         Log("Fluct------->" + tag + " Load/" + addlist.Count);
     }
@@ -2337,10 +2336,17 @@ public class AdManager : Singleton<AdManager>
     /// <param name="type">type</param>
     /// <param name="addlist">追加リスト</param>
     void FluctBannerSwtich(string tag, string type, Dictionary<string, BannerView> addlist, bool isshow) {
-        if (type != null && !addlist.ContainsKey(tag)) FluctInit(tag, type);
-        foreach (var banner in addlist) if (banner.Key == tag || string.IsNullOrEmpty(tag)) {
-            if (isshow) banner.Value.Show();
-            else banner.Value.Hide();
+        if (type != null && !addlist.ContainsKey(tag)) {
+            FluctInit(tag, type);
+        }
+
+        foreach (var banner in addlist) {
+            if (banner.Key != tag && !string.IsNullOrEmpty(tag)) continue;
+            if (isshow) {
+                banner.Value.Show();
+            } else {
+                banner.Value.Hide();
+            }
         }
     }
 
