@@ -125,10 +125,11 @@ public class BaseGameManager : MonoBehaviour
         GetUIManager.Init(this);
         inputtrigger.Init(this);
 
-        // The close buttons show only while there is something to close.
+        // The close buttons show only while there is something to close. Room taps wait while an
+        // item close-up shows; once it closes they follow EventLock again (GetUpScreen.IsColl).
         GetToolBar.Bottombar.BgUpClose.SetEvent(OnBgUpClose);
-        GetUpScreen.OnShowEvent += (uptag) => GetToolBar.Bottombar.UpClose.SetActive(false, true);
-        GetUpScreen.OnCloseEvent += () => GetToolBar.Bottombar.UpClose.SetActive(false, false);
+        GetUpScreen.OnShowEvent += (uptag) => { GetToolBar.Bottombar.UpClose.SetActive(false, true); GetBgObj.IsColl = true; };
+        GetUpScreen.OnCloseEvent += () => { GetToolBar.Bottombar.UpClose.SetActive(false, false); GetBgObj.IsColl = GetUpScreen.IsColl; };
         yield break;
     }
 
@@ -249,11 +250,12 @@ public class BaseGameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Blocks room and close-up taps; with istoolbar, both toolbars as well.
+    /// Blocks room and close-up taps; with istoolbar, both toolbars as well. Room taps stay blocked
+    /// while an item close-up shows.
     /// </summary>
     public void EventLock(bool islock, bool istoolbar)
     {
-        GetBgObj.IsColl = islock;
+        GetBgObj.IsColl = islock || GetUpScreen.IsActive;
         GetUpScreen.IsColl = islock;
         if (istoolbar)
         {

@@ -362,6 +362,7 @@ public class Stage06 : BaseGameManager {
         }
     }
     private IEnumerator IQRCodeScan() {
+        isdragtap = false;
         EventLock(true, true);
         yield return CoroutineCommon.Wait(0.5f);
         AllBgUpClose();

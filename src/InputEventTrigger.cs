@@ -314,7 +314,7 @@ public class InputEventTrigger : MonoBehaviour
                 // event.
                 if (touch.phase == TouchPhase.Began)
                 {
-                    ButtonDown(hit2d.transform, touch.position);
+                    ButtonDown(hit2d.transform, point);
                 }
                 else if (touch.phase == TouchPhase.Moved)
                 {
@@ -322,7 +322,7 @@ public class InputEventTrigger : MonoBehaviour
                 }
                 else if (touch.phase == TouchPhase.Ended)
                 {
-                    ButtonUp(hit2d.transform, touch.position);
+                    ButtonUp(hit2d.transform, point);
                 }
                 else if (touch.phase == TouchPhase.Stationary)
                 {

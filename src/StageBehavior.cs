@@ -211,12 +211,10 @@ public class StageBehavior : MonoBehaviour
             back.IsActive = !manager.IsBackHide(stagetag);
         }
 
-        // Any open close-ups are closed and the bottom toolbar is hidden, so they do not stay over
-        // the new room.
+        // Any open close-ups are closed, so they do not stay over the new room.
         if (manager.IsBgUp)
         {
             manager.AllBgUpClose();
-            GetUI.ToolBar.IsToolBarActive(ToolBarType.Bottom, false);
         }
     }
 

@@ -69,17 +69,24 @@ public class StageScene
 		GameObject bar = Obj(ui, "ToolBar");
 		GameObject bottom = Obj(bar, "Bottom", 0, -500);
 		var bottombar = bottom.AddComponent<UIBottombar>();
-		EngineLoop.SetField(bottombar.UpClose, "_button", Child<UIBasicSprite>(bottom, "UpClose"));
+		// On screen, Back sits at (320, 68) and UpClose at (520, 68).
+		GameObject upclose = Obj(bottom, "UpClose", 200);
+		upclose.AddComponent<BoxCollider2D>();
+		EngineLoop.SetField(bottombar.UpClose, "_button", upclose.AddComponent<UIBasicSprite>());
 		EngineLoop.SetField(bottombar.BgUpClose, "_button", Child<UIBasicSprite>(bottom, "BgUpClose"));
 		back = Child<UIButtonObj>(bottom, "Back");
 		back.gameObject.AddComponent<BoxCollider2D>();
+		back.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(back, "EventExecute"));
 		EngineLoop.SetField(back, "body", back.gameObject);
 		bottombar.back = back;
 		GameObject stick = Obj(bottom, "JoyStick");
 		joystick = Add<UIJoyStick>(stick, "joystick", Child<UIBasicSprite>(stick, "Stick"), "bgsprite", Child<UIBasicSprite>(stick, "Bg", "mHeight", 200));
 		EngineLoop.SetField(bottombar, "joystick", joystick);
 		location = Child<UILabel>(bar, "Location");
-		toolbar = Add<UIToolBar>(bar, "topbar", Child<UITopbar>(bar, "Top"), "bottombar", bottombar, "location", location);
+		UITopbar topbar = Child<UITopbar>(bar, "Top");
+		EngineLoop.SetField(topbar.Home, "_button", Child<UIBasicSprite>(topbar.gameObject, "Home"));
+		EngineLoop.SetField(topbar.Select, "_button", Child<UIBasicSprite>(topbar.gameObject, "Select"));
+		toolbar = Add<UIToolBar>(bar, "topbar", topbar, "bottombar", bottombar, "location", location);
 		menu = Panel<UIMenu>("Menu");
 		clear = Panel<UIStageClear>("Clear");
 		text = Child<UILabel>(ui, "Text");
@@ -127,7 +134,7 @@ public class StageScene
 		return Add<BgObjEvent>(go, "downevent", Listen(down), "upevent", Listen(up));
 	}
 
-	static UnityEvent Listen(UnityAction call)
+	public static UnityEvent Listen(UnityAction call)
 	{
 		var e = new UnityEvent();
 		if (call != null)
@@ -142,6 +149,13 @@ public class StageScene
 	{
 		EngineLoop.SetTouches(new Touch { position = new Vector2(x, y), phase = phase });
 		EngineLoop.Frame();
+	}
+
+	/// <summary>A tap (press and release) at a screen point.</summary>
+	public static void Tap(float x, float y)
+	{
+		Touch(TouchPhase.Began, x, y);
+		Touch(TouchPhase.Ended, x, y);
 	}
 
 	public static GameObject Obj(GameObject parent, string name, float x = 0, float y = 0)

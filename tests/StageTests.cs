@@ -351,6 +351,8 @@ public class StageTests
 		stage.OnChair();
 		Assert.True(chart.IsActive);
 		Assert.False(s.window.IsActive);
+		// UpClose: the phone's close-up goes, and room taps come back.
+		StageScene.Tap(520, 68);
 
 		Press(shelf.OnButtonKey, 5, 3, 2);
 		Read(() => !s.bg.IsColl);
@@ -396,14 +398,14 @@ public class StageTests
 		stage.OnGetScissors();
 		Hold("ハサミ");
 		stage.OnUseScissors();
-		Read(() => !s.bg.IsColl);
+		Read(() => !s.up.IsColl);
 		Assert.False(rope.IsActive);
 		Assert.False(item.stepladder.IsActive);
 		Assert.Equal("item_4_smartphone,item_5_stepladder", Icons(bar));
 
 		stage.OnStepladderStper();
 		Played(stopper, "StepladderStperAnimaFinish");
-		Read(() => !s.bg.IsColl);
+		Read(() => !s.up.IsColl);
 		Assert.False(steps[0].IsActive);
 		Assert.True(steps[1].IsActive);
 		Assert.Equal("item_4_smartphone,item_5_stepladder_02", Icons(bar));
@@ -459,6 +461,7 @@ public class StageTests
 			doll.enabled = false;
 			// On the QR close-up the phone is dragged until its scanner covers the code.
 			BgObjEvent drag = StageScene.Event(qr, "phone");
+			Set(x.groups["1F_披露宴"], "list", new List<BgObjEvent> { drag });
 			Set(drag, "downevent", On(manager.OnQRCodeDown), "upevent", On(manager.OnQRCodeRelease));
 			BoxCollider2D scanner = StageScene.Child<BoxCollider2D>(drag.gameObject, "scanner"), code = StageScene.Child<BoxCollider2D>(qr, "code"), area = StageScene.Child<BoxCollider2D>(qr, "area");
 			code.transform.localPosition = new Vector3(1.5f, 0, 0);
@@ -504,11 +507,14 @@ public class StageTests
 		Assert.True(s.rooms["QRアップ"].activeSelf);
 		StageScene.Touch(TouchPhase.Began);
 		StageScene.Touch(TouchPhase.Moved, 490.4f);
+		StageScene.Touch(TouchPhase.Ended, 490.4f);
 		Assert.True(s.bg.IsColl);
-		Read(() => !s.bg.IsColl);
+		Read(() => !s.up.IsColl);
 		Assert.True(phone.qrcode.enabled);
 		Assert.True(phone.gameObject.activeSelf);
 		Assert.Equal("QRコードを読み込んだ。", s.text.text);
+		// UpClose: the phone's close-up goes, and room taps come back.
+		StageScene.Tap(520, 68);
 
 		s.behavior.OnBgUpShow("控室の壁棚");
 		stage.OnWallDrawer();

@@ -43,7 +43,11 @@ public class StageUITests
 	[Fact]
 	public void Rooms_move_back_with_the_fade_and_a_closed_close_up_resets_its_drawer()
 	{
-		StageScene s = Stage02();
+		StageScene s = Stage02(x =>
+		{
+			x.Room("1F_1", "式場門");
+			x.Room("1F_2", "式場正面");
+		});
 		Assert.Equal("廊下A", s.bg.GetBgTag);
 		Assert.Equal("廊下A", s.location.text);
 		Assert.False(s.back.IsActive);
@@ -53,8 +57,7 @@ public class StageUITests
 		Assert.Equal("受付", s.bg.GetBgTag);
 		Assert.True(s.back.IsActive);
 
-		s.back.EventExecute();
-		EngineLoop.Frame();
+		StageScene.Tap(320, 68);
 		Assert.True(CameraFade.IsActive);
 		Assert.Equal("受付", s.bg.GetBgTag);
 		Assert.True(EngineLoop.RunUntil(() => !CameraFade.IsActive && !s.bg.IsColl));
@@ -76,16 +79,32 @@ public class StageUITests
 		Assert.True(s.rooms["廊下A"].activeSelf);
 		Assert.True(drawers.Find("閉").gameObject.activeSelf);
 		Assert.False(drawers.Find("開").gameObject.activeSelf);
+
+		// Back in the outer areas switches at once, and closes an open close-up.
+		s.behavior.BgShow("1F_1", "式場門");
+		s.behavior.OnBgUpShow("廊下Aの絵画");
+		StageScene.Tap(320, 68);
+		Assert.Equal("式場正面", s.bg.GetBgTag);
+		Assert.False(s.manager.IsBgUp);
+		StageScene.Tap(320, 68);
+		Assert.Equal("式場門", s.bg.GetBgTag);
 	}
 
 	[Fact]
-	public void A_touch_runs_the_room_objects_events_unless_a_UI_collider_or_the_lock_stops_it()
+	public void A_touch_runs_the_room_objects_events_unless_a_UI_collider_an_item_close_up_or_the_lock_stops_it()
 	{
-		int downs = 0, ups = 0;
+		int downs = 0, ups = 0, carddowns = 0;
 		BoxCollider2D blocker = null;
 		StageScene s = Stage02(x =>
 		{
 			StageScene.Event(x.rooms["廊下A"], "tap", () => downs++, () => ups++);
+			GameObject card = StageScene.Obj(x.up.gameObject, "カード", -100);
+			card.layer = LayerMask.NameToLayer("UpObj");
+			card.AddComponent<BoxCollider2D>();
+			StageScene.Add<UpObjEvent>(card, "downevent", StageScene.Listen(() => carddowns++));
+			var trigger = x.manager.GetComponent<InputEventTrigger>();
+			EngineLoop.SetField(trigger, "tapeffectactive", InputEventTrigger.TapEffectActive.ON);
+			EngineLoop.SetField(trigger, "tapprefab", StageScene.Obj(x.root, "effect"));
 			blocker = StageScene.Child<BoxCollider2D>(x.ui, "blocker");
 			blocker.gameObject.layer = LayerMask.NameToLayer("UI");
 			blocker.enabled = false;
@@ -95,6 +114,14 @@ public class StageUITests
 		StageScene.Touch(TouchPhase.Ended);
 		Assert.Equal(1, downs);
 		Assert.Equal(1, ups);
+		Assert.Equal(Vector3.zero, s.manager.transform.Find("effect(Clone)").position);
+
+		// An item close-up over the room takes the tap alone.
+		s.up.Show("カード");
+		StageScene.Touch(TouchPhase.Began);
+		Assert.Equal(1, carddowns);
+		Assert.Equal(1, downs);
+		s.up.AllClose();
 
 		blocker.enabled = true;
 		StageScene.Touch(TouchPhase.Began);
@@ -181,7 +208,7 @@ public class StageUITests
 
 		s.up.Show("ハンカチ");
 		Assert.True(s.up.IsActive);
-		bottom.UpClose.EventExecute();
+		StageScene.Tap(520, 68);
 		Assert.False(s.up.IsActive);
 
 		s.toolbar.Topbar.Home.EventExecute();
@@ -217,6 +244,9 @@ public class StageUITests
 			sakura.scrollview = StageScene.Child<UIScrollView>(h, "scroll");
 			sakura.answertext = StageScene.Child<UILabel>(h, "answer");
 			hint = StageScene.Add<UIHint>(h, "body", StageScene.Obj(h, "body"), "hintdl", h.AddComponent<HintTextDL>(), "paths", new[] { "hint.txt", "answer.txt" }, "sakura", sakura);
+			GameObject close = StageScene.Obj(h, "answerclose");
+			close.AddComponent<BoxCollider2D>();
+			close.AddComponent<UIButton>().onClick.Add(new EventDelegate(hint, "OnAnswerClose"));
 
 			GameObject b = StageScene.Obj(x.ui, "HintButton");
 			var scroll = StageScene.Child<UIScrollView>(b, "scroll");
@@ -239,6 +269,9 @@ public class StageUITests
 		hint.OnMovieDialog();
 		Assert.False(sakura.IsDialogActive);
 		Assert.True(sakura.IsAnswerActive);
+		StageScene.Tap(320, 568);
+		Assert.False(sakura.IsAnswerActive);
+		Assert.True(sakura.IsHintActive);
 
 		s.manager.TextWindowShow_Common("スマホのQR");
 		button.OnHintSlider();

@@ -18,6 +18,7 @@ namespace UI
         public void SetEvent(Action callback)
         {
             _button_event = callback;
+            UIEventListener.Get(_button.gameObject).onClick = go => EventExecute();
         }
 
         public void EventExecute()

@@ -291,6 +291,9 @@ namespace UI
         //アンサー画面を閉じる
         public void OnAnswerClose()
         {
+            AudioController.Play("btn_close");
+            sakura.IsAnswerActive = false;
+            sakura.IsHintActive = true;
         }
 
         //はいボタン
