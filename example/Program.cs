@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using AdSettings.Nend;
-using NendUnityPlugin.AD;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -38,7 +37,6 @@ public static class Program
 			EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name != "Home");
 			Console.WriteLine("Run " + run + ": the tap on Start loaded scene \"" + SceneManager.GetActiveScene().name + "\"");
 			Console.WriteLine("  sounds played : " + string.Join(", ", AudioController.PlayedAudioIDs));
-			Console.WriteLine("  banners shown : " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<NendAdBanner>().Where(b => b.IsShow).Select(b => b.name).DefaultIfEmpty("none")));
 			Console.WriteLine("  gameplay      : " + PlayerPrefs.GetInt("gameplay"));
 			Console.WriteLine("  addresses     : " + string.Join(", ", Application.OpenedURLs.DefaultIfEmpty("none")));
 		}

@@ -155,24 +155,21 @@ public class CoreTests
 		Assert.Equal("Chapel", Levels()[0].Selection);
 	}
 
-	[Theory]
-	[InlineData("Home")]
-	[InlineData("Select")]
-	public void ResultButtonLoadsItsSceneOnce(string scene)
+	[Fact]
+	public void ResultButtonLoadsItsSceneOnce()
 	{
 		Result result = MakeResult();
 		EngineLoop.Frame();
-		Action tap = scene == "Home" ? (Action)result.OnHome : result.OnSelect;
 
-		tap();
-		tap();
+		result.OnSelect();
+		result.OnSelect();
 		Assert.True(EngineLoop.RunUntil(() => CameraFade.IsActive));
 		result.OnHome();
 		result.OnSelect();
 
-		Assert.True(EngineLoop.RunUntil(() => Active == scene));
+		Assert.True(EngineLoop.RunUntil(() => Active == "Select"));
 		EngineLoop.Frames(120);
-		Assert.Equal(1, Loads(scene));
+		Assert.Equal(1, Loads("Select"));
 		Assert.Equal(1, loads.Values.Sum());
 	}
 

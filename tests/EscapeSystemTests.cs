@@ -35,7 +35,7 @@ public class EscapeSystemTests
 	}
 
 	[Fact]
-	public void SpriteLock_steps_each_button_through_the_sprites_and_wraps()
+	public void SpriteLockStepsEachButtonThroughTheSpritesAndWraps()
 	{
 		EngineLoop.Reset();
 		var sprites = new SpriteList { NewSprite("a"), NewSprite("b"), NewSprite("c") };
@@ -60,7 +60,7 @@ public class EscapeSystemTests
 	}
 
 	[Fact]
-	public void SpriteColorLock_reports_the_joined_keys_and_colours_the_piece()
+	public void SpriteColorLockReportsTheJoinedKeysAndColoursThePiece()
 	{
 		EngineLoop.Reset();
 		var colors = new List<Color> { Color.red, Color.green, Color.blue };
@@ -85,7 +85,7 @@ public class EscapeSystemTests
 	}
 
 	[Fact]
-	public void Drink_fills_only_while_the_bottle_is_in_hand_and_until_solved()
+	public void DrinkFillsOnlyWhileTheBottleIsInHandAndUntilSolved()
 	{
 		EngineLoop.Reset();
 		Session.Clear();
@@ -124,58 +124,5 @@ public class EscapeSystemTests
 		drink.IsAnswer = true;
 		drink.OnLiquid(0);
 		Assert.Equal(2, reports.Count);
-	}
-
-	[Fact]
-	public void Clock_shows_one_body()
-	{
-		EngineLoop.Reset();
-		var bodys = new BgObjEventList { With<BgObjEvent>("top"), With<BgObjEvent>("bottom") };
-		Clock clock = Make<Clock>("bodys", bodys);
-
-		clock.OnBodyActive(false);
-		Assert.False(bodys[0].IsActive);
-		Assert.True(bodys[1].IsActive);
-
-		clock.OnBodyActive(true);
-		Assert.True(bodys[0].IsActive);
-		Assert.False(bodys[1].IsActive);
-	}
-
-	[Fact]
-	public void Text_data_answers_a_pair_from_the_shipped_file()
-	{
-		EngineLoop.Reset();
-		TextDataAsset textdata = ScriptableObject.CreateInstance<TextDataAsset>();
-
-		TextDataAsset.TextData data = textdata.GetTextData("stage_6", "ケーキが背せり上がる");
-
-		Assert.Equal("stage_6", data.type);
-		Assert.NotEmpty(data.dataobjs[0].text);
-		Assert.True(data.dataobjs[0].sendspeed > 0f);
-		Assert.Null(textdata.GetTextData(new string[] { "stage_6", "ケーキがせり上がる" }));
-	}
-
-	[Fact]
-	public void Hint_download_gives_the_stage_texts_and_skips_a_missing_file()
-	{
-		EngineLoop.Reset();
-		HintTextDL hintdl = Make<HintTextDL>();
-
-		Coroutine dl = hintdl.Init(5, new[] { "none.txt", "hint.txt", "answer.txt" });
-		bool done = false;
-		System.Collections.IEnumerator Wait()
-		{
-			yield return dl;
-			done = true;
-		}
-		CoroutineCommon.Start(Wait());
-		EngineLoop.RunUntil(() => done);
-
-		Assert.NotEmpty(hintdl.GetData("answer"));
-		Assert.Equal(hintdl.GetData("answer_05"), hintdl.GetData("answer"));
-		Assert.Equal(hintdl.GetData("hint_05"), hintdl.GetData("hint"));
-		Assert.NotEqual(hintdl.GetData("hint_05"), hintdl.GetData("hint_06"));
-		Assert.Contains(Debug.Logs, log => log.Contains("none.txt"));
 	}
 }

@@ -70,7 +70,7 @@ public class OpeningEndingTests
 	}
 
 	[Fact]
-	public void Opening_types_and_skips_the_first_text_shows_OP1_to_OP3_and_loads_Stage01()
+	public void OpeningTypesAndSkipsTheFirstTextShowsOP1ToOP3AndLoadsStage01()
 	{
 		var first = new Opening.FirstEventObj();
 		var op1 = new Opening.Op1Obj();
@@ -108,7 +108,7 @@ public class OpeningEndingTests
 	}
 
 	[Fact]
-	public void Ending_saves_and_logs_the_clear_types_its_text_reviews_and_goes_home()
+	public void EndingSavesAndLogsTheClearTypesItsTextReviewsAndGoesHome()
 	{
 		var first = new Ending.FirstEventObj();
 		GameObject review = null;

@@ -156,7 +156,7 @@ public class StageTests
 	}
 
 	[Fact]
-	public void Stage02_camera_wiped_drainage_tied_picture_drawer_and_door_opened()
+	public void Stage02CameraWipedDrainageTiedPictureDrawerAndDoorOpened()
 	{
 		var item = new Stage02.Item();
 		BgObjEventList drawers = null;
@@ -226,7 +226,7 @@ public class StageTests
 	}
 
 	[Fact]
-	public void Stage03_batteries_free_the_key_pieces_and_ball_open_the_drawer_and_the_key_the_door()
+	public void Stage03BatteriesFreeTheKeyPiecesAndBallOpenTheDrawerAndTheKeyTheDoor()
 	{
 		var item = new Stage03.Item { batterys = new BgObjEventList() };
 		var cells = new SpriteRenderList();
@@ -306,7 +306,7 @@ public class StageTests
 	}
 
 	[Fact]
-	public void Stage04_phone_light_shows_the_chart_shelf_lock_any_order_colour_lock_in_order()
+	public void Stage04PhoneLightShowsTheChartShelfLockAnyOrderColourLockInOrder()
 	{
 		var item = new Stage04.Item();
 		BgObjEvent chart = null;
@@ -368,7 +368,7 @@ public class StageTests
 	}
 
 	[Fact]
-	public void Stage05_scissors_give_the_stepladder_the_stopper_opens_it_placed_it_shows_the_shelf_WISH_clears()
+	public void Stage05ScissorsGiveTheStepladderTheStopperOpensItPlacedItShowsTheShelfWISHClears()
 	{
 		var item = new Stage05.Item();
 		var steps = new UpObjEventList();
@@ -425,7 +425,7 @@ public class StageTests
 	}
 
 	[Fact]
-	public void Stage06_bag_glasses_cake_QR_scan_SUNNY_drawer_key_and_door()
+	public void Stage06BagGlassesCakeQRScanSUNNYDrawerKeyAndDoor()
 	{
 		var item = new Stage06.Item();
 		var masks = new TransformList();
@@ -532,7 +532,7 @@ public class StageTests
 	}
 
 	[Fact]
-	public void Stage07_bouquet_arrow_angel_balloons_and_MARRY_ring()
+	public void Stage07BouquetArrowAngelBalloonsAndMARRYRing()
 	{
 		var item = new Stage07.Item();
 		SpriteRenderer arrow = null, uparrow = null;

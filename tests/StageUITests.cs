@@ -41,7 +41,7 @@ public class StageUITests
 	}
 
 	[Fact]
-	public void Rooms_move_back_with_the_fade_and_a_closed_close_up_resets_its_drawer()
+	public void RoomsMoveBackWithTheFadeAndAClosedCloseUpResetsItsDrawer()
 	{
 		StageScene s = Stage02(x =>
 		{
@@ -91,7 +91,7 @@ public class StageUITests
 	}
 
 	[Fact]
-	public void A_touch_runs_the_room_objects_events_unless_a_UI_collider_an_item_close_up_or_the_lock_stops_it()
+	public void ATouchRunsTheRoomObjectsEventsUnlessAUIColliderAnItemCloseUpOrTheLockStopsIt()
 	{
 		int downs = 0, ups = 0, carddowns = 0;
 		BoxCollider2D blocker = null;
@@ -140,7 +140,7 @@ public class StageUITests
 	}
 
 	[Fact]
-	public void A_selected_item_is_in_Session_until_used_and_the_event_text_waits_for_its_close()
+	public void ASelectedItemIsInSessionUntilUsedAndTheEventTextWaitsForItsClose()
 	{
 		StageScene s = Stage02(x =>
 		{
@@ -172,7 +172,7 @@ public class StageUITests
 	}
 
 	[Fact]
-	public void Holding_the_joystick_moves_its_axis_within_the_radius_and_releasing_recentres_it()
+	public void HoldingTheJoystickMovesItsAxisWithinTheRadiusAndReleasingRecentresIt()
 	{
 		StageScene s = Stage02();
 		Assert.False(s.joystick.IsActive);
@@ -195,7 +195,7 @@ public class StageUITests
 	}
 
 	[Fact]
-	public void The_toolbar_runs_the_arrows_the_close_button_the_menu_and_stage_select()
+	public void TheToolbarRunsTheArrowsTheCloseButtonTheMenuAndStageSelect()
 	{
 		StageScene s = Stage02(x => StageScene.Obj(x.up.gameObject, "ハンカチ"));
 		UIBottombar bottom = s.toolbar.Bottombar;
@@ -221,7 +221,7 @@ public class StageUITests
 	}
 
 	[Fact]
-	public void The_hint_shows_the_stages_texts_and_the_answer_after_the_movie_and_gives_the_text_window_back()
+	public void TheHintShowsTheStagesTextsAndTheAnswerAfterTheMovieAndGivesTheTextWindowBack()
 	{
 		UIHint hint = null;
 		UIHintButton button = null;
@@ -243,7 +243,7 @@ public class StageUITests
 			sakura.hinttext = StageScene.Child<UILabel>(h, "hint");
 			sakura.scrollview = StageScene.Child<UIScrollView>(h, "scroll");
 			sakura.answertext = StageScene.Child<UILabel>(h, "answer");
-			hint = StageScene.Add<UIHint>(h, "body", StageScene.Obj(h, "body"), "hintdl", h.AddComponent<HintTextDL>(), "paths", new[] { "hint.txt", "answer.txt" }, "sakura", sakura);
+			hint = StageScene.Add<UIHint>(h, "body", StageScene.Obj(h, "body"), "hintdl", h.AddComponent<HintTextDL>(), "paths", new[] { "none.txt", "hint.txt", "answer.txt" }, "sakura", sakura);
 			GameObject close = StageScene.Obj(h, "answerclose");
 			close.AddComponent<BoxCollider2D>();
 			close.AddComponent<UIButton>().onClick.Add(new EventDelegate(hint, "OnAnswerClose"));
@@ -258,6 +258,7 @@ public class StageUITests
 		Assert.True(EngineLoop.RunUntil(() => sakura.hinttext.text != "", 100));
 		Assert.Equal("絵画の引き出しの数字と、ご祝儀袋の水引に注目しよう。", sakura.hinttext.text);
 		Assert.Equal("絵画のロックは624、扉のロックはWING。", sakura.answertext.text);
+		Assert.Contains(Debug.Logs, log => log.Contains("none.txt"));
 		Assert.False(sakura.IsAnswerActive);
 
 		hint.OnMovieDialog();
@@ -284,7 +285,7 @@ public class StageUITests
 	}
 
 	[Fact]
-	public void The_clear_runs_the_OnShow_handlers_in_turn_saves_the_clear_and_Select_loads_the_stage_select()
+	public void TheClearRunsTheOnShowHandlersInTurnSavesTheClearAndSelectLoadsTheStageSelect()
 	{
 		BgObjEvent dust = null;
 		StageScene s = Stage02(x =>
