@@ -69,7 +69,7 @@ public class UICamera : MonoBehaviour
 			GameObject hit = Raycast(pos);
 			if (hit != null && hit == pressed)
 			{
-				hit.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+				hit.SendMessage("OnClick");
 			}
 			pressed = null;
 		}

@@ -1,27 +1,11 @@
-// Stand-in for the Unity engine's Animation, Animator and ParticleSystem: clips play over time and fire their events (no Unity here).
+// Stand-in for the Unity engine's Animation, Animator and ParticleSystem: clips play over time (no Unity here).
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public sealed class AnimationEvent
-	{
-		public float time { get; set; }
-
-		public string functionName { get; set; }
-
-		public string stringParameter { get; set; }
-	}
-
 	public sealed class AnimationClip : Object
 	{
-		internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
-
 		public float length { get; set; }
-
-		public void AddEvent(AnimationEvent evt)
-		{
-			events.Add(evt);
-		}
 	}
 
 	public class RuntimeAnimatorController : Object
@@ -29,7 +13,7 @@ namespace UnityEngine
 		public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
 	}
 
-	/// <summary>The clip a component plays; it sends each event's message to the GameObject when its time comes.</summary>
+	/// <summary>The clip a component plays, until its length has passed.</summary>
 	public class Animation : Behaviour
 	{
 		internal static readonly List<Animation> playing = new List<Animation>();
@@ -68,17 +52,8 @@ namespace UnityEngine
 			foreach (Animation a in playing.ToArray())
 			{
 				if (a.destroyed || a.current == null || !a.isActiveAndEnabled) continue;
-				AnimationClip c = a.current;
-				float from = a.time;
 				a.time += dt;
-				if (a.time >= c.length) a.Stop();
-				foreach (AnimationEvent e in c.events.ToArray())
-				{
-					if (e.time <= a.time && (e.time > from || (from == 0f && e.time == 0f)))
-					{
-						a.gameObject.SendMessage(e.functionName, e.stringParameter);
-					}
-				}
+				if (a.time >= a.current.length) a.Stop();
 			}
 			playing.RemoveAll(a => a.destroyed);
 		}
@@ -89,7 +64,7 @@ namespace UnityEngine
 	{
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
-		public new void Play(string stateName)
+		public void Play(string stateName)
 		{
 			if (runtimeAnimatorController == null) return;
 			foreach (AnimationClip c in runtimeAnimatorController.animationClips)
@@ -110,11 +85,6 @@ namespace UnityEngine
 		public void Emit(int count)
 		{
 			particleCount += count;
-		}
-
-		public void Clear()
-		{
-			particleCount = 0;
 		}
 	}
 }

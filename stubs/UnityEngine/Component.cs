@@ -24,20 +24,9 @@ namespace UnityEngine
 			set { if (go != null) go.name = value; else base.name = value; }
 		}
 
-		public string tag
-		{
-			get { return go.tag; }
-			set { go.tag = value; }
-		}
-
 		public T GetComponent<T>()
 		{
 			return go.GetComponent<T>();
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return go.GetComponents<T>();
 		}
 
 		public T GetComponentInChildren<T>()
@@ -67,17 +56,7 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName)
 		{
-			go.SendMessage(methodName, null);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			go.SendMessage(methodName, value);
-		}
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			go.SendMessage(methodName, value);
+			go.SendMessage(methodName);
 		}
 	}
 
@@ -148,6 +127,5 @@ namespace UnityEngine
 		{
 			foreach (Coroutine co in coroutines.ToArray()) co.Stop();
 		}
-
 	}
 }

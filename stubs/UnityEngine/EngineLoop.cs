@@ -16,7 +16,6 @@ namespace UnityEngine
 		private static readonly List<Object> destroyQueue = new List<Object>();
 		internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		private static string pendingScene;
-		private static AsyncOperation pendingOp;
 		internal static bool inFrame;
 
 		/// <summary>Raised by Reset, so that other stand-ins can clear what they keep.</summary>
@@ -88,7 +87,6 @@ namespace UnityEngine
 			destroyQueue.Clear();
 			scenes.Clear();
 			pendingScene = null;
-			pendingOp = null;
 			FrameCount = 0;
 			SceneManagement.SceneManager.active = "";
 			if (!keepPlayerPrefs) PlayerPrefs.DeleteAll();
@@ -316,25 +314,20 @@ namespace UnityEngine
 			c.destroyed = true;
 		}
 
-		internal static AsyncOperation RequestLoad(string name)
+		internal static void RequestLoad(string name)
 		{
-			var op = new AsyncOperation();
 			if (!scenes.ContainsKey(name))
 			{
 				Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
-				return op;
 			}
-			if (inFrame)
+			else if (inFrame)
 			{
 				pendingScene = name;
-				pendingOp = op;
 			}
 			else
 			{
-				pendingOp = op;
 				Load(name);
 			}
-			return op;
 		}
 
 		private static bool launched;
@@ -367,11 +360,8 @@ namespace UnityEngine
 			}
 			SceneManagement.SceneManager.active = name;
 			Time.levelLoadTime = Time.time;
-			AsyncOperation op = pendingOp;
-			pendingOp = null;
 			scenes[name]();
 			if (first) RunInitializers(RuntimeInitializeLoadType.AfterSceneLoad);
-			if (op != null) op.isDone = true;
 		}
 	}
 
@@ -424,11 +414,6 @@ namespace UnityEngine
 		}
 
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.Japanese;
-
-		public static bool isPlaying
-		{
-			get { return true; }
-		}
 	}
 }
 

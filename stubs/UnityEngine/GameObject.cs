@@ -6,12 +6,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions
-	{
-		RequireReceiver,
-		DontRequireReceiver
-	}
-
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
@@ -20,8 +14,6 @@ namespace UnityEngine
 		private Transform m_transform;
 
 		public int layer { get; set; }
-
-		public string tag { get; set; } = "Untagged";
 
 		public GameObject() : this("New Game Object")
 		{
@@ -42,11 +34,6 @@ namespace UnityEngine
 		public Transform transform
 		{
 			get { return m_transform; }
-		}
-
-		public GameObject gameObject
-		{
-			get { return this; }
 		}
 
 		public bool activeSelf
@@ -132,11 +119,6 @@ namespace UnityEngine
 			return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 		}
 
-		public T[] GetComponentsInChildren<T>()
-		{
-			return GetComponentsInChildren<T>(false);
-		}
-
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			var list = new List<T>();
@@ -176,28 +158,17 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Calls the named method on every MonoBehaviour of this object (what NGUI does).</summary>
 		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null);
-		}
-
-		/// <summary>Calls the named method on every MonoBehaviour of this object (what animation events and NGUI do).</summary>
-		public void SendMessage(string methodName, object value)
 		{
 			foreach (Component c in components.ToArray())
 			{
 				if (!(c is MonoBehaviour) || c.destroyed) continue;
-				MethodInfo m = EngineLoop.FindMethod(c.GetType(), methodName, value == null ? 0 : 1)
-					?? (value == null ? null : EngineLoop.FindMethod(c.GetType(), methodName, 0));
+				MethodInfo m = EngineLoop.FindMethod(c.GetType(), methodName, 0);
 				if (m == null) continue;
-				object r = m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value });
+				object r = m.Invoke(c, null);
 				if (r is System.Collections.IEnumerator e) ((MonoBehaviour)c).StartCoroutine(e);
 			}
-		}
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			SendMessage(methodName, value);
 		}
 
 		public static GameObject Find(string name)

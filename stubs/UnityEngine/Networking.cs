@@ -18,7 +18,6 @@ namespace UnityEngine.Networking
 
 	public class UnityWebRequestAsyncOperation : AsyncOperation
 	{
-		public UnityWebRequest webRequest { get; internal set; }
 	}
 
 	public class UnityWebRequest : IDisposable
@@ -32,8 +31,6 @@ namespace UnityEngine.Networking
 		public string error { get; private set; }
 
 		public long responseCode { get; private set; }
-
-		public bool isDone { get; private set; }
 
 		public bool isNetworkError { get; private set; }
 
@@ -61,8 +58,7 @@ namespace UnityEngine.Networking
 				isNetworkError = true;
 				error = e.Message;
 			}
-			isDone = true;
-			return new UnityWebRequestAsyncOperation { webRequest = this, isDone = true };
+			return new UnityWebRequestAsyncOperation { isDone = true };
 		}
 
 		internal static byte[] Fetch(string address, out long code)

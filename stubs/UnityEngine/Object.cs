@@ -36,11 +36,6 @@ namespace UnityEngine
 			return !(a == b);
 		}
 
-		public static implicit operator bool(Object o)
-		{
-			return o != null;
-		}
-
 		public override bool Equals(object other)
 		{
 			return other is Object o ? this == o : (other == null && this == null);
@@ -108,28 +103,15 @@ namespace UnityEngine
 			return (T)Instantiate((Object)original, parent);
 		}
 
-		public static Object Instantiate(Object original)
-		{
-			return Instantiate(original, null);
-		}
-
 		/// <summary>Copies a GameObject tree with its components and field values; references inside the tree point into the copy.</summary>
 		public static Object Instantiate(Object original, Transform parent)
 		{
-			if (original is ScriptableObject so)
-			{
-				var copy = (ScriptableObject)Activator.CreateInstance(so.GetType());
-				var map0 = new Dictionary<object, object>();
-				CopyFields(so, copy, map0, typeof(ScriptableObject));
-				copy.name = so.name + "(Clone)";
-				return copy;
-			}
 			GameObject srcgo = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<object, object>();
 			GameObject root = CloneTree(srcgo, map);
 			foreach (var pair in map.ToArray())
 			{
-				if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, pair.Value, map, typeof(Component));
+				if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, pair.Value, map);
 			}
 			root.name = srcgo.name + "(Clone)";
 			if (parent != null) root.transform.SetParent(parent, false);
@@ -142,7 +124,6 @@ namespace UnityEngine
 			var go = new GameObject(src.name, true);
 			go.activeSelf_ = src.activeSelf;
 			go.layer = src.layer;
-			go.tag = src.tag;
 			map[src] = go;
 			Transform st = src.transform;
 			if (st is RectTransform srt) go.ReplaceTransform(new RectTransform { sizeDelta = srt.sizeDelta });
@@ -182,7 +163,7 @@ namespace UnityEngine
 			}
 		}
 
-		private static void CopyFields(object src, object dst, Dictionary<object, object> map, Type stop)
+		private static void CopyFields(object src, object dst, Dictionary<object, object> map)
 		{
 			foreach (FieldInfo f in InstanceFields(src.GetType()))
 			{

@@ -10,11 +10,6 @@ namespace UnityEngine
 
 		public int value { get; set; }
 
-		public static implicit operator int(LayerMask mask)
-		{
-			return mask.value;
-		}
-
 		public static implicit operator LayerMask(int value)
 		{
 			return new LayerMask { value = value };
@@ -62,11 +57,6 @@ namespace UnityEngine
 		public Vector3 origin { get; set; }
 
 		public Vector3 direction { get; set; }
-
-		public Vector3 GetPoint(float distance)
-		{
-			return origin + direction * distance;
-		}
 	}
 
 	public struct RaycastHit
@@ -77,10 +67,6 @@ namespace UnityEngine
 		{
 			get { return collider != null ? collider.transform : null; }
 		}
-
-		public Vector3 point { get; internal set; }
-
-		public float distance { get; internal set; }
 	}
 
 	public struct RaycastHit2D
@@ -90,15 +76,6 @@ namespace UnityEngine
 		public Transform transform
 		{
 			get { return collider != null ? collider.transform : null; }
-		}
-
-		public Vector2 point { get; internal set; }
-
-		public float distance { get; internal set; }
-
-		public static implicit operator bool(RaycastHit2D hit)
-		{
-			return hit.collider != null;
 		}
 	}
 
@@ -143,22 +120,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class BoxCollider : Collider
-	{
-		public Vector3 center { get; set; }
-
-		public Vector3 size { get; set; } = Vector3.one;
-
-		public override Bounds bounds
-		{
-			get
-			{
-				Vector3 s = transform.lossyScale;
-				return new Bounds(transform.TransformPoint(center), new Vector3(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y), Mathf.Abs(size.z * s.z)));
-			}
-		}
-	}
-
 	public static class Physics2D
 	{
 		internal static IEnumerable<Collider2D> Live()
@@ -188,7 +149,7 @@ namespace UnityEngine
 					if (t0 <= t1 && t0 <= distance && t0 < bestd)
 					{
 						bestd = t0;
-						best = new RaycastHit2D { collider = c, point = origin + direction * t0, distance = t0 };
+						best = new RaycastHit2D { collider = c };
 					}
 				}
 			}
@@ -230,7 +191,7 @@ namespace UnityEngine
 					if (t0 <= t1 && t0 <= maxDistance && t0 < bestd)
 					{
 						bestd = t0;
-						hitInfo = new RaycastHit { collider = c, point = ray.GetPoint(t0), distance = t0 };
+						hitInfo = new RaycastHit { collider = c };
 					}
 				}
 			}

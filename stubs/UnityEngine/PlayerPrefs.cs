@@ -11,14 +11,7 @@ namespace UnityEngine
 		public static int GetInt(string key) => GetInt(key, 0);
 		public static int GetInt(string key, int defaultValue) => prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
 
-
-
 		public static bool HasKey(string key) => prefs.ContainsKey(key);
 		public static void DeleteAll() => prefs.Clear();
-
-		// Nothing to write: the values live only in memory.
-		public static void Save()
-		{
-		}
 	}
 }

@@ -5,15 +5,9 @@ namespace UnityEngine
 	{
 		public Rect(float x, float y, float width, float height)
 		{
-			this.x = x;
-			this.y = y;
 			this.width = width;
 			this.height = height;
 		}
-
-		public float x { get; set; }
-
-		public float y { get; set; }
 
 		public float width { get; set; }
 
@@ -22,17 +16,12 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public int width { get; protected set; }
-
-		public int height { get; protected set; }
 	}
 
 	public class Texture2D : Texture
 	{
 		public Texture2D(int width, int height)
 		{
-			this.width = width;
-			this.height = height;
 		}
 	}
 
@@ -42,19 +31,13 @@ namespace UnityEngine
 
 	public sealed class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-
-		public Rect rect { get; private set; }
-
-		public float pixelsPerUnit { get; private set; }
-
 		public Bounds bounds { get; private set; }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
 		{
 			var size = new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f);
 			var center = new Vector3((0.5f - pivot.x) * size.x, (0.5f - pivot.y) * size.y, 0f);
-			return new Sprite { texture = texture, rect = rect, pixelsPerUnit = pixelsPerUnit, bounds = new Bounds(center, size) };
+			return new Sprite { bounds = new Bounds(center, size) };
 		}
 	}
 
@@ -92,27 +75,12 @@ namespace UnityEngine
 	{
 		public string text { get; set; } = "";
 
-		public Color color { get; set; } = Color.white;
 	}
 
 	/// <summary>An orthographic camera looking along +z: world units per pixel follow orthographicSize and Screen.height.</summary>
 	public class Camera : Behaviour
 	{
 		public float orthographicSize { get; set; } = 5f;
-
-		public bool orthographic { get; set; } = true;
-
-		public static Camera main
-		{
-			get
-			{
-				foreach (Camera c in Object.FindObjectsOfType<Camera>())
-				{
-					if (c.enabled && c.tag == "MainCamera") return c;
-				}
-				return null;
-			}
-		}
 
 		private float UnitsPerPixel
 		{

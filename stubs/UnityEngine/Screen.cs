@@ -5,14 +5,12 @@ namespace UnityEngine
 	{
 		public static int width { get; private set; } = 640;
 		public static int height { get; private set; } = 1136;
-		public static bool fullScreen { get; set; } = true;
 		public static float dpi { get; set; } = 326f;
 
 		public static void SetResolution(int width, int height, bool fullscreen)
 		{
 			Screen.width = width;
 			Screen.height = height;
-			fullScreen = fullscreen;
 		}
 	}
 }

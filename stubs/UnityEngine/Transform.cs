@@ -21,11 +21,6 @@ namespace UnityEngine
 			set { SetParent(value, true); }
 		}
 
-		public void SetParent(Transform p)
-		{
-			SetParent(p, true);
-		}
-
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == this) return;
@@ -65,11 +60,6 @@ namespace UnityEngine
 		{
 			get { return parentT == null ? localPosition : parentT.TransformPoint(localPosition); }
 			set { localPosition = parentT == null ? value : parentT.InverseTransformPoint(value); }
-		}
-
-		public Quaternion rotation
-		{
-			get { return parentT == null ? localRotation : parentT.rotation * localRotation; }
 		}
 
 		/// <summary>Local point to world; rotation is not applied (the game only translates and scales).</summary>
