@@ -22,7 +22,7 @@ namespace UnityEngine.Networking
 
 	public class UnityWebRequest : IDisposable
 	{
-		private static readonly HttpClient client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }) { Timeout = TimeSpan.FromSeconds(10) };
+		private static readonly HttpClient client = new HttpClient();
 
 		public string url { get; set; }
 
