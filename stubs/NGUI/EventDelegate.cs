@@ -1,4 +1,4 @@
-// Stand-in for NGUI's EventDelegate: a callback or a (target, method name) pair set in a scene, run on Execute.
+// Stand-in for NGUI's EventDelegate: a (target, method name) pair set in a scene, run on Execute.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -8,19 +8,11 @@ using UnityEngine;
 [Serializable]
 public class EventDelegate
 {
-	public delegate void Callback();
-
 	[SerializeField] private MonoBehaviour mTarget;
 	[SerializeField] private string mMethodName;
-	private Callback mCallback;
 
 	public EventDelegate()
 	{
-	}
-
-	public EventDelegate(Callback call)
-	{
-		mCallback = call;
 	}
 
 	public EventDelegate(MonoBehaviour target, string methodName)
@@ -31,11 +23,6 @@ public class EventDelegate
 
 	public void Execute()
 	{
-		if (mCallback != null)
-		{
-			mCallback();
-			return;
-		}
 		if (mTarget == null || string.IsNullOrEmpty(mMethodName))
 		{
 			return;

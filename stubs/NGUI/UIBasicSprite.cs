@@ -1,13 +1,5 @@
 // Stand-in for NGUI's UIBasicSprite: a widget with a fill amount (no renderer).
-using UnityEngine;
-
 public class UIBasicSprite : UIWidget
 {
-	[SerializeField] private float mFillAmount = 1f;
-
-	public float fillAmount
-	{
-		get { return mFillAmount; }
-		set { mFillAmount = Mathf.Clamp01(value); }
-	}
+	public float fillAmount { get; set; } = 1f;
 }

@@ -1,19 +1,9 @@
-// Stand-in for NGUI's UIGrid: lays its children out in cells, row by row or column by column.
+// Stand-in for NGUI's UIGrid: lays its active children out in one row, cellWidth apart.
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement
-	{
-		Horizontal,
-		Vertical,
-	}
-
-	public Arrangement arrangement = Arrangement.Horizontal;
-	public int maxPerLine = 0;
 	public float cellWidth = 200f;
-	public float cellHeight = 200f;
-	public bool hideInactive = true;
 
 	public void AddChild(Transform trans)
 	{
@@ -25,28 +15,19 @@ public class UIGrid : MonoBehaviour
 		Reposition();
 	}
 
-	// The first child sits at the grid's origin; the others follow rightwards (or downwards) and wrap after maxPerLine.
+	// The first child sits at the grid's origin; the others follow rightwards.
 	public void Reposition()
 	{
 		int x = 0;
-		int y = 0;
 		for (int i = 0; i < transform.childCount; i++)
 		{
 			Transform t = transform.GetChild(i);
-			if (hideInactive && !t.gameObject.activeSelf)
+			if (!t.gameObject.activeSelf)
 			{
 				continue;
 			}
-			float z = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal
-				? new Vector3(cellWidth * x, -cellHeight * y, z)
-				: new Vector3(cellWidth * y, -cellHeight * x, z);
-
-			if (++x >= maxPerLine && maxPerLine > 0)
-			{
-				x = 0;
-				++y;
-			}
+			t.localPosition = new Vector3(cellWidth * x, 0f, t.localPosition.z);
+			x++;
 		}
 	}
 }

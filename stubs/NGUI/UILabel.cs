@@ -6,8 +6,6 @@ public class UILabel : UIWidget
 	public enum Overflow
 	{
 		ShrinkContent,
-		ClampContent,
-		ResizeFreely,
 		ResizeHeight,
 	}
 

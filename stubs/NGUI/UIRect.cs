@@ -1,12 +1,8 @@
-// Stand-in for NGUI's UIRect: cached transform and GameObject, the parent rect, alpha and a simple anchor (no renderer).
+// Stand-in for NGUI's UIRect: cached transform and GameObject, the parent rect and alpha; nothing is anchored (no renderer).
 using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
 {
-	// The rect follows this target's position plus the offset when its anchors update.
-	public Transform anchorTarget;
-	public Vector3 anchorOffset;
-
 	public Transform cachedTransform
 	{
 		get { return transform; }
@@ -37,9 +33,5 @@ public abstract class UIRect : MonoBehaviour
 
 	public void UpdateAnchors()
 	{
-		if (anchorTarget != null)
-		{
-			cachedTransform.position = anchorTarget.position + anchorOffset;
-		}
 	}
 }

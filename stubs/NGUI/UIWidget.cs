@@ -40,16 +40,6 @@ public class UIWidget : UIRect
 		get { return mHeight; }
 	}
 
-	internal int rawWidth
-	{
-		get { return mWidth; }
-	}
-
-	internal Pivot rawPivot
-	{
-		get { return mPivot; }
-	}
-
 	// (0,0) is the bottom-left corner, (1,1) the top-right one.
 	internal static Vector2 PivotOffset(Pivot pivot)
 	{
