@@ -3,12 +3,10 @@ using UnityEngine;
 
 public class AdEscapeBaner : MonoBehaviour
 {
-	public bool IsInit { get; private set; }
 	public bool IsShow { get; private set; }
 
 	public void Init()
 	{
-		IsInit = true;
 	}
 
 	public void Show()

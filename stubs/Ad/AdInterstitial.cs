@@ -22,8 +22,6 @@ public class AdInterstitial : MonoBehaviour
 	/// </summary>
 	public List<string> Shown { get; private set; } = new List<string>();
 
-	public string FiveRectangle { get; private set; }
-
 	static AdInterstitial()
 	{
 		EngineLoop.Resetting += () =>
@@ -57,12 +55,10 @@ public class AdInterstitial : MonoBehaviour
 
 	public void FiveRectanShow(string adtag)
 	{
-		FiveRectangle = adtag;
 	}
 
 	public void FiveRectanHide()
 	{
-		FiveRectangle = null;
 	}
 
 	// The movie plays to its end at once; a new one is ready straight after.

@@ -18,7 +18,9 @@ namespace GoogleMobileAds.Api
 			EngineLoop.Resetting += Views.Clear;
 		}
 
+#pragma warning disable 0067
 		public event EventHandler<EventArgs> OnAdLoaded, OnAdFailedToLoad, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
+#pragma warning restore 0067
 
 		public bool IsShow { get; private set; }
 
@@ -50,26 +52,19 @@ namespace Ad.Admob
 
 	public class AdmobBanner : MonoBehaviour
 	{
-		public AdAdmobSettings.TestIDInfo TestIDs { get; private set; }
-		public AdBaseBanner Settings { get; private set; }
 		public BannerView Self { get; private set; }
-		public bool IsShow { get; private set; }
 
 		public void Init(AdAdmobSettings.TestIDInfo testids, AdBaseBanner banner)
 		{
-			TestIDs = testids;
-			Settings = banner;
 			Self = new BannerView();
 		}
 
 		public void Show()
 		{
-			IsShow = true;
 		}
 
 		public void Hide()
 		{
-			IsShow = false;
 		}
 	}
 }

@@ -9,27 +9,22 @@ namespace Ad.Imobile
 	{
 		public event Action<string> OnImobileReady;
 		public event Action<string> OnImobileShow;
+#pragma warning disable 0067
 		public event Action<string> OnImobileClick;
 		public event Action<string> OnImobileClose;
 		public event Action<string> OnImobileFaild;
+#pragma warning restore 0067
 
-		public AdImobileSettings Settings { get; private set; }
 		public AdImobileSettings.AdInlineInfo Info { get; private set; }
-		public bool IsRectangle { get; private set; }
-		public bool IsShow { get; private set; }
 
 		public void SetBannerSettings(AdImobileSettings settings, AdImobileSettings.AdInlineInfo info)
 		{
-			Settings = settings;
 			Info = info;
-			IsRectangle = false;
 		}
 
 		public void SetRectanSettings(AdImobileSettings settings, AdImobileSettings.AdInlineInfo info)
 		{
-			Settings = settings;
 			Info = info;
-			IsRectangle = true;
 		}
 
 		// Ready on the first frame, after the owner has subscribed.
@@ -40,13 +35,11 @@ namespace Ad.Imobile
 
 		public void Show()
 		{
-			IsShow = true;
 			if (OnImobileShow != null) OnImobileShow(Info.GetCallTag);
 		}
 
 		public void Hide()
 		{
-			IsShow = false;
 		}
 	}
 }

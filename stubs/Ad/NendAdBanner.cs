@@ -20,18 +20,17 @@ namespace NendUnityPlugin.AD
 		public event EventHandler AdLoaded;
 		public event EventHandler AdReceived;
 		public event EventHandler<NendAdErrorEventArgs> AdFailedToReceive;
+#pragma warning disable 0067
 		public event EventHandler AdClicked;
 		public event EventHandler AdBacked;
+#pragma warning restore 0067
 
-		public AdNendSettings.AdBannerInfo Settings { get; private set; }
 		public string ApiKey { get; private set; }
 		public int SpotID { get; private set; }
-		public bool IsLoaded { get; private set; }
 		public bool IsShow { get; private set; }
 
 		public void SetSettings(AdNendSettings.AdBannerInfo info)
 		{
-			Settings = info;
 			ApiKey = info.GetOSInfo.GetApiKey;
 			SpotID = info.GetOSInfo.GetSpotID;
 		}
@@ -54,7 +53,6 @@ namespace NendUnityPlugin.AD
 				if (AdFailedToReceive != null) AdFailedToReceive(this, new NendAdErrorEventArgs { Message = "no ad code for " + name });
 				return;
 			}
-			IsLoaded = true;
 			if (AdReceived != null) AdReceived(this, EventArgs.Empty);
 			if (AdLoaded != null) AdLoaded(this, EventArgs.Empty);
 		}

@@ -8,15 +8,13 @@ namespace Ad.Zucks
 	public class ZucksAdRelativeBanner : MonoBehaviour
 	{
 		public event EventHandler OnReceiveAd;
+#pragma warning disable 0067
 		public event EventHandler OnTapAd;
 		public event EventHandler OnFailAd;
-
-		public AdZucksSettings.BannerInfo Settings { get; private set; }
-		public bool IsShow { get; private set; }
+#pragma warning restore 0067
 
 		public void Init(AdZucksSettings.BannerInfo info)
 		{
-			Settings = info;
 		}
 
 		// Receives its ad on the first frame, after the owner has subscribed.
@@ -27,12 +25,10 @@ namespace Ad.Zucks
 
 		public void Show()
 		{
-			IsShow = true;
 		}
 
 		public void Hide()
 		{
-			IsShow = false;
 		}
 	}
 }
