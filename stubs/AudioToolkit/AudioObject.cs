@@ -3,7 +3,6 @@ using UnityEngine;
 
 public class AudioObject
 {
-	private readonly bool loop;
 	private float endtime;
 	private bool paused;
 
@@ -11,7 +10,6 @@ public class AudioObject
 	{
 		this.audioID = audioID;
 		this.clipLength = clipLength;
-		this.loop = loop;
 		endtime = loop ? float.MaxValue : Time.realtimeSinceStartup + clipLength;
 	}
 

@@ -74,7 +74,6 @@ namespace UnityEngine
 	public class TextMesh : Component
 	{
 		public string text { get; set; } = "";
-
 	}
 
 	/// <summary>An orthographic camera looking along +z: world units per pixel follow orthographicSize and Screen.height.</summary>

@@ -30,10 +30,8 @@ public class UniWebView : MonoBehaviour
 	private readonly Dictionary<string, string> cache = new Dictionary<string, string>();
 	private readonly Queue<Action> pending = new Queue<Action>();
 
-	// What the host can see of the view: whether it is on screen and the page it shows.
+	// What the host can see of the view: whether it is on screen.
 	public bool isShowing { get; private set; }
-	public string currentUrl { get; private set; }
-	public string currentPage { get; private set; }
 
 	void Start()
 	{
@@ -87,7 +85,7 @@ public class UniWebView : MonoBehaviour
 				}
 			}
 		}
-		pending.Enqueue(() => Complete(address, page, error));
+		pending.Enqueue(() => Complete(error));
 	}
 
 	public void Reload()
@@ -110,14 +108,9 @@ public class UniWebView : MonoBehaviour
 		isShowing = false;
 	}
 
-	private void Complete(string address, string page, string error)
+	private void Complete(string error)
 	{
 		bool success = error == null;
-		if (success)
-		{
-			currentUrl = address;
-			currentPage = page;
-		}
 		if (OnLoadComplete != null)
 		{
 			OnLoadComplete(this, success, error);

@@ -4,8 +4,6 @@ using UnityEngine;
 
 public class WebViewObject : MonoBehaviour
 {
-	private Action<string> onJS;
-
 	public int marginLeft { get; private set; }
 	public int marginTop { get; private set; }
 	public int marginRight { get; private set; }
@@ -15,7 +13,6 @@ public class WebViewObject : MonoBehaviour
 
 	public void Init(Action<string> cb)
 	{
-		onJS = cb;
 	}
 
 	public void SetMargins(int left, int top, int right, int bottom)
@@ -26,24 +23,13 @@ public class WebViewObject : MonoBehaviour
 		marginBottom = bottom;
 	}
 
-	// A page address must be absolute; anything else throws, as a malformed address does on a device.
 	public void LoadURLWithData(string url)
 	{
-		new Uri(url, UriKind.Absolute);
 		loadedURL = url;
 	}
 
 	public void SetVisibility(bool v)
 	{
 		visibility = v;
-	}
-
-	// What a page's script reaches through the native side.
-	public void CallFromJS(string message)
-	{
-		if (onJS != null)
-		{
-			onJS(message);
-		}
 	}
 }

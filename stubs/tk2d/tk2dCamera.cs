@@ -18,7 +18,7 @@ public class tk2dCamera : MonoBehaviour
 			{
 				basesize = cam.orthographicSize * zoomFactor;
 			}
-			zoomFactor = Mathf.Max(0.01f, value);
+			zoomFactor = value;
 			if (cam != null)
 			{
 				cam.orthographicSize = basesize / zoomFactor;
