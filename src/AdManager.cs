@@ -420,8 +420,6 @@ public class AdManager : Singleton<AdManager>
     /// RectangleSwitch
     /// </summary>
     void RectangleSwitch() {
-        // There is no Five case. A Five rectangle type falls to default, so Nend rectangles are
-        // created while RectangleShow and RectangleHide route to the Five methods.
         switch (RectangleType) {
             case AdRectangleType.Nend:
                 NendRectangleInit();
@@ -437,6 +435,9 @@ public class AdManager : Singleton<AdManager>
                 break;
             case AdRectangleType.Admob:
                 AdmobRectangleInit();
+                break;
+            case AdRectangleType.Five:
+                FiveRectanInit();
                 break;
             case AdRectangleType.Fluct:break;
             default:

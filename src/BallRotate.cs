@@ -12,7 +12,7 @@ public class BallRotate : MonoBehaviour
 	public event RotateCheck OnCheck;
 
 	/// <summary>
-	/// Degrees, kept within -180 (excluded) to 180.
+	/// Degrees turned, positive anticlockwise, kept within one turn either way (-360 to 360, both excluded).
 	/// </summary>
 	public float angle_z { get; private set; }
 
@@ -26,7 +26,7 @@ public class BallRotate : MonoBehaviour
 	public void OnRotate()
 	{
 		float angle = TapAngle();
-		angle_z = Normalize(angle_z + Normalize(angle - preangle));
+		angle_z = (angle_z + Normalize(angle - preangle)) % 360.0f;
 		preangle = angle;
 		transform.localRotation = Quaternion.Euler(0.0f, 0.0f, angle_z);
 

@@ -211,7 +211,6 @@ public class Ending : MonoBehaviour
     {
         if (CameraFade.IsActive || istap) return;
 
-        AudioController.Play("btn");
         istap = true;
 
         StartCoroutine(IOnButton("Home", null));

@@ -147,6 +147,14 @@ public class Home : MonoBehaviour
         StartCoroutine(IOnButton("Select", false));
     }
 
+    void OnApplicationPause(bool pause)
+    {
+        if (!pause)
+        {
+            isotherescape = false;
+        }
+    }
+
     public void OnOtherEscape()
     {
         isotherescape = true;

@@ -440,6 +440,7 @@ public class InputEventTrigger : MonoBehaviour
         // button-up.
         pre_dragevent = null;
         pre_downevent = null;
+        isdrag = false;
 
         EscapeSystem.IObjEvent obj_event = other.gameObject.GetComponent<EscapeSystem.IObjEvent>();
         if (obj_event != null && obj_event.IsButtonUp)

@@ -84,6 +84,7 @@ public class Opening : MonoBehaviour
         yield return CoroutineCommon.Wait(1.0f);
 
         EscapeSystem.TextDataAsset.TextData data = textdata.GetTextData(new string[] { "OP", "イベント開始" });
+        string alltext = string.Concat(data.dataobjs.ConvertAll(obj => obj.text));
 
         //ラベルへ
         for (int i = 0; i < data.dataobjs.Count; i++)
@@ -97,14 +98,14 @@ public class Opening : MonoBehaviour
 
                 if (firstevent.isskip)
                 {
-                    firstevent.label.text = text;
+                    firstevent.label.text = alltext;
                     break;
                 }
             }
 
             if (firstevent.isskip)
             {
-                firstevent.label.text = text;
+                firstevent.label.text = alltext;
                 break;
             }
         }

@@ -118,7 +118,7 @@ public class Stage02 : BaseGameManager
 
 		if(BlackBord.GetBool("envelope_get"))
 		{
-			GetEnvelope(true);
+			GetEnvelope(false);
 		}
 	}
 

@@ -292,8 +292,8 @@ public class Stage03 : BaseGameManager
 	
 	private void BallRotateCheck(float value)
 	{
-		// Floor and absolute value, so -180.x and 180.x both count as 180.
-		int valueInt = Mathf.Abs(Mathf.FloorToInt(value));
+		// Absolute value, then floor, so -180.x and 180.x both count as 180.
+		int valueInt = Mathf.FloorToInt(Mathf.Abs(value));
 		if(valueInt == 180 && MyExtention.ListEqual<int>(pieceindexs, walllock_answer))
 		{
 			Session.SetBool("st3_shelf_ok", true);

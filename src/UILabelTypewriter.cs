@@ -48,6 +48,7 @@ public class UILabelTypewriter : MonoBehaviour {
             return;
 
         IsPlaying = true;
+        isskip = false;
 
         CoroutineCommon.Start(IPlay());
     }

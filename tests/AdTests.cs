@@ -109,6 +109,11 @@ public class AdTests
 		Assert.True(bottom.IsShow);
 		Assert.Empty(Shown(manager));
 		Assert.DoesNotContain(manager.GetComponentsInChildren<NendAdBanner>(), b => b.name == "NendBottomBanner00");
+
+		LoadConfig("adenable", "adon", "rectanglemode", "five");
+		manager = Manager();
+		Assert.Equal(AdRectangleType.Five, manager.RectangleType);
+		Assert.DoesNotContain(manager.GetComponentsInChildren<NendAdBanner>(), b => b.name.StartsWith("NendAdRectangle"));
 	}
 
 	[Fact]

@@ -277,11 +277,11 @@ public class StageTests
 		Assert.True(cells.All(c => c.enabled));
 		Assert.True(item.key.IsColl);
 
-		// The ball turns half round under the finger: right of it, above, left.
+		// The finger turns the ball a little past half round clockwise: right of it, below, left and just above.
 		s.behavior.OnBgUpShow("受付の玉");
 		StageScene.Touch(TouchPhase.Began, 434);
-		StageScene.Touch(TouchPhase.Moved, 320, 682);
-		StageScene.Touch(TouchPhase.Moved, 206);
+		StageScene.Touch(TouchPhase.Moved, 320, 454);
+		StageScene.Touch(TouchPhase.Moved, 206, 569);
 		s.manager.OnBgUpClose();
 		Assert.False(Session.GetBool("st3_shelf_ok"));
 

@@ -120,6 +120,8 @@ namespace UI
 
         private bool isslstart = false;
 
+        private string infotext = null;
+
         //機能部分
         public bool IsActive
         {
@@ -129,6 +131,7 @@ namespace UI
 
         void OnDestroy()
         {
+            AdInterstitial.OnMovieEvent -= OnMovie;
 
             // The interstitial movie is disposed with this panel so it is not kept after the scene
             // goes away.
@@ -142,6 +145,7 @@ namespace UI
                 IsActive = false;
 
             sakura.answertag = SceneMerge.GetActiveSceneID("answer_", "d2");
+            this.infotext = sakura.infolabel.text;
             this.stageindex = SceneMerge.GetActiveSceneID();
 
             // The download starts before the dialog is reset, but the hint text is only filled in
@@ -156,13 +160,15 @@ namespace UI
             }
 
             //動画のイベントをまとめる
-            AdInterstitial.OnMovieEvent += (movietype, state, log) =>
+            AdInterstitial.OnMovieEvent += OnMovie;
+        }
+
+        void OnMovie(string movietype, Ad.Extension.MovieState state, string log)
+        {
+            if (state == Ad.Extension.MovieState.FINISH)
             {
-                if (state == Ad.Extension.MovieState.FINISH)
-                {
-                    MovieFinish();
-                }
-            };
+                MovieFinish();
+            }
         }
 
         IEnumerator IDataDL()
@@ -242,6 +248,8 @@ namespace UI
                 else
                 {
                     sakura.iserr = false;
+                    sakura.infolabel.text = infotext;
+                    sakura.dialogclose_button.SetActive(false);
                 }
 
                 sakura.IsDialogActive = true;

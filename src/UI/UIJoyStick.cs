@@ -87,6 +87,7 @@ namespace UI
         public void JoyStickUp()
         {
             this.istouch = false;
+            this.Axis = Vector2.zero;
 
             JoyStickInfo.localPosition = Vector3.zero;
         }

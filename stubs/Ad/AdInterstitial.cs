@@ -69,10 +69,9 @@ public class AdInterstitial : MonoBehaviour
 		else OnMovieEvent("reward", MovieState.FAILD, "no movie loaded");
 	}
 
-	// Drops the listeners of the screen that goes away.
+	// The stand-in's movie holds nothing to release.
 	public void MovieDispose()
 	{
-		OnMovieEvent = null;
 	}
 
 	private void OnDestroy()

@@ -132,6 +132,15 @@ namespace UnityEngine
 			LayerMask.names[layer] = name;
 		}
 
+		/// <summary>The app goes to the background (true) or comes back (false): OnApplicationPause on the active behaviours.</summary>
+		public static void SetPause(bool paused)
+		{
+			foreach (MonoBehaviour mb in Behaviours())
+			{
+				if (mb.isActiveAndEnabled && !mb.destroyed) FindMethod(mb.GetType(), "OnApplicationPause", 1)?.Invoke(mb, new object[] { paused });
+			}
+		}
+
 		private static IEnumerable<MonoBehaviour> Behaviours()
 		{
 			foreach (GameObject go in objects.ToArray())
