@@ -352,6 +352,9 @@ public class CoreTests
 		Assert.Equal(string.Empty, label.text);
 		Assert.Equal(1, ended);
 		Assert.False(typewriter.GetComponent<Collider2D>().enabled);
+
+		typewriter.Play();
+		Assert.True(EngineLoop.RunUntil(() => label.text == "ab", 4));
 	}
 
 	[Fact]

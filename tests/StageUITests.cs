@@ -93,11 +93,11 @@ public class StageUITests
 	[Fact]
 	public void ATouchRunsTheRoomObjectsEventsUnlessAUIColliderAnItemCloseUpOrTheLockStopsIt()
 	{
-		int downs = 0, ups = 0, carddowns = 0;
+		int downs = 0, ups = 0, carddowns = 0, stays = 0;
 		BoxCollider2D blocker = null;
 		StageScene s = Stage02(x =>
 		{
-			StageScene.Event(x.rooms["廊下A"], "tap", () => downs++, () => ups++);
+			EngineLoop.SetField(StageScene.Event(x.rooms["廊下A"], "tap", () => downs++, () => ups++), "stayevent", StageScene.Listen(() => stays++));
 			GameObject card = StageScene.Obj(x.up.gameObject, "カード", -100);
 			card.layer = LayerMask.NameToLayer("UpObj");
 			card.AddComponent<BoxCollider2D>();
@@ -137,6 +137,13 @@ public class StageUITests
 		StageScene.Touch(TouchPhase.Began);
 		Assert.Equal(2, downs);
 		Assert.True(s.back.GetComponent<Collider2D>().enabled);
+
+		// A drag released on the object ends the drag, so the next press held there reaches it.
+		StageScene.Touch(TouchPhase.Moved);
+		StageScene.Touch(TouchPhase.Ended);
+		StageScene.Touch(TouchPhase.Began);
+		StageScene.Touch(TouchPhase.Stationary);
+		Assert.Equal(1, stays);
 	}
 
 	[Fact]
@@ -192,6 +199,7 @@ public class StageUITests
 
 		s.joystick.JoyStickUp();
 		Assert.Equal(Vector3.zero, s.joystick.JoyStickInfo.localPosition);
+		Assert.Equal(Vector2.zero, s.joystick.Axis);
 	}
 
 	[Fact]
@@ -225,11 +233,12 @@ public class StageUITests
 	{
 		UIHint hint = null;
 		UIHintButton button = null;
+		AdInterstitial ad = null;
 		UIHint.Sakura sakura = new UIHint.Sakura();
 		UILabel viewtext = null;
 		StageScene s = Stage02(x =>
 		{
-			StageScene.Child<AdInterstitial>(x.root, "Ad").Init();
+			ad = StageScene.Child<AdInterstitial>(x.root, "Ad");
 			GameObject h = StageScene.Obj(x.ui, "Hint");
 			foreach (string page in new[] { "hintobj", "answerobj", "dialog" })
 			{
@@ -239,11 +248,16 @@ public class StageUITests
 			sakura.dialogframe = StageScene.Child<TweenPosition>(h, "frame");
 			sakura.dialog_buttons = new List<GameObject> { StageScene.Obj(h, "yes") };
 			sakura.dialogclose_button = StageScene.Obj(h, "close");
+			sakura.dialogclose_button.SetActive(false);
 			sakura.infolabel = StageScene.Child<UILabel>(h, "info");
+			sakura.infolabel.text = "動画を見る";
+			sakura.dialogframe.duration = 0f;
+			sakura.dialogframe.enabled = false;
 			sakura.hinttext = StageScene.Child<UILabel>(h, "hint");
 			sakura.scrollview = StageScene.Child<UIScrollView>(h, "scroll");
 			sakura.answertext = StageScene.Child<UILabel>(h, "answer");
 			hint = StageScene.Add<UIHint>(h, "body", StageScene.Obj(h, "body"), "hintdl", h.AddComponent<HintTextDL>(), "paths", new[] { "none.txt", "hint.txt", "answer.txt" }, "sakura", sakura);
+			sakura.dialogframe.onFinished.Add(new EventDelegate(hint, "DialogTweenFinish"));
 			GameObject close = StageScene.Obj(h, "answerclose");
 			close.AddComponent<BoxCollider2D>();
 			close.AddComponent<UIButton>().onClick.Add(new EventDelegate(hint, "OnAnswerClose"));
@@ -261,8 +275,20 @@ public class StageUITests
 		Assert.Contains(Debug.Logs, log => log.Contains("none.txt"));
 		Assert.False(sakura.IsAnswerActive);
 
+		// With no movie ready the dialog shows only its close button; once one is, only yes and no.
 		hint.OnMovieDialog();
-		Assert.True(sakura.IsDialogActive);
+		EngineLoop.Frame();
+		Assert.True(sakura.dialogclose_button.activeSelf);
+		Assert.False(sakura.dialog_buttons[0].activeSelf);
+		hint.OnMovieNo();
+		EngineLoop.Frame();
+		Assert.False(sakura.IsDialogActive);
+		ad.Init();
+		hint.OnMovieDialog();
+		EngineLoop.Frame();
+		Assert.False(sakura.dialogclose_button.activeSelf);
+		Assert.True(sakura.dialog_buttons[0].activeSelf);
+		Assert.Equal("動画を見る", sakura.infolabel.text);
 		hint.OnMovieYes();
 		Assert.False(sakura.IsDialogActive);
 		Assert.True(sakura.IsAnswerActive);
@@ -282,6 +308,12 @@ public class StageUITests
 		button.OnClose();
 		Assert.True(s.window.IsActive);
 		Assert.False(s.back.GetComponent<Collider2D>().enabled);
+
+		// A movie that finishes after the panel is gone no longer reaches it.
+		UnityEngine.Object.Destroy(hint.gameObject);
+		EngineLoop.Frame();
+		ad.MovieShow();
+		Assert.False(sakura.IsAnswerActive);
 	}
 
 	[Fact]
