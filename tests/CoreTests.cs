@@ -144,10 +144,17 @@ public class CoreTests
 		EngineLoop.Frame();
 
 		home.OnMail();
-		home.OnStageSelect();
-
 		Assert.Equal("mailto:support@studio.example?subject=android%201.0.0%20June%20Bride%EF%BC%9A%E4%B8%8D%E5%85%B7%E5%90%88%E5%A0%B1%E5%91%8A",
 			Application.OpenedURLs.Single());
+
+		// Stage select waits while the app is away at the other escape page, and works once it is back.
+		home.OnOtherEscape();
+		home.OnStageSelect();
+		EngineLoop.Frames(60);
+		Assert.Equal(0, Loads("Select"));
+		EngineLoop.SetPause(true);
+		EngineLoop.SetPause(false);
+		home.OnStageSelect();
 		Assert.True(EngineLoop.RunUntil(() => Active == "Select"));
 		// Select's Start takes the lock; the transition itself uncovers the screen.
 		Assert.True(EngineLoop.RunUntil(() => !CameraFade.IsActive));

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using EscapeSystem;
 using UI;
@@ -75,8 +76,12 @@ public class OpeningEndingTests
 		var first = new Opening.FirstEventObj();
 		var op1 = new Opening.Op1Obj();
 		var op2 = new Opening.Op2Obj();
+		// The first text in two parts: the shipped data and one more line.
+		string data = Path.Combine(Path.GetTempPath(), "opening-" + Guid.NewGuid().ToString("N") + ".txt");
+		File.WriteAllText(data, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "EscapeSystem/TextData.txt")) + "OP\tイベント開始\t0.05\t差出人はない。\n");
 		Opening opening = Load<Opening>("Opening", (o, root) =>
 		{
+			EngineLoop.SetField(window.GetData, "datapath", data);
 			first.label = StageScene.Child<UILabel>(StageScene.Child<UIWidget>(root, "First").gameObject, "Label");
 			op1.body = Hidden(root, "OP1");
 			op2.body = Hidden(root, "OP2");
@@ -87,9 +92,10 @@ public class OpeningEndingTests
 			return new object[] { "firstevent", first, "op1", op1, "op2", op2 };
 		});
 
-		Assert.True(Until(() => first.label.text == "招待状"));
+		Assert.True(Until(() => first.label.text == "招待状が届いた。差"));
 		opening.FirstEventSkip();
-		Assert.True(EngineLoop.RunUntil(() => first.label.text == "招待状が届いた。", 5));
+		Assert.True(EngineLoop.RunUntil(() => first.label.text == "招待状が届いた。差出人はない。", 5));
+		File.Delete(data);
 		EngineLoop.Frames(30);
 		Assert.False(op1.body.activeSelf);
 
